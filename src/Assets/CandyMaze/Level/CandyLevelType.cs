@@ -1,0 +1,8 @@
+namespace CandyMaze.Level
+{
+	public enum CandyLevelType
+	{
+		NORMAL,
+		TIME_LIMIT
+	}
+}

@@ -1,0 +1,4 @@
+namespace MobUI.Manager.Data
+{
+	public enum LeaderboardType { Friends, General };
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public enum BackType
+{
+	BACK,
+	CLOSE,
+	SHOP,
+	GAME
+}
+
+public enum BringDirection
+{
+	LEFT,
+	RIGHT,
+	BOTTOM,
+	TOP
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+using MobUI.Manager;
+
+public class CutsceneController : MonoBehaviour {
+
+}

@@ -1,0 +1,6 @@
+namespace MobUI.Manager.Data
+{	
+	public class MobUILeaderboard 
+	{
+	}
+}

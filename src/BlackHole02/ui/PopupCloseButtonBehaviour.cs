@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class PopupCloseButtonBehaviour : MonoBehaviour {
+
+    void OnClick()
+    { 
+        Destroy(this.transform.parent.gameObject);
+    }
+}

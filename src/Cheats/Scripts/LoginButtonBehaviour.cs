@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class LoginButtonBehaviour : MonoBehaviour
+{
+    public LoginButtonBehaviour() { }
+
+    private void OnClick()
+    {
+    }
+}

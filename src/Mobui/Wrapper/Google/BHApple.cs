@@ -1,0 +1,9 @@
+namespace MobUI.IAP
+{
+	public class BHApple
+	{
+		public BHApple ()
+		{
+		}
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class BombTutorialBehaviour : MonoBehaviour 
+{
+	private void Start()
+	{
+		LevelManager.GetInstance().UnlimitedBombs = true;
+	}
+}

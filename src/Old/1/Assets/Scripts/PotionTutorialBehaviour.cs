@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class PotionTutorialBehaviour : MonoBehaviour 
+{
+	private void Start()
+	{
+		LevelManager.GetInstance().UnlimitedPotions = true;
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class OptionsPopupCloseButtonBehaviour : MonoBehaviour {
+
+	void OnClick()
+	{
+        NGUITools.SetActive(this.transform.parent.gameObject, false);
+	}
+
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class LeaderboardInviteButtonBehaviour : MonoBehaviour {
+
+    void OnClick()
+    {
+        BHCommunity.Singleton.InviteFriends();
+    }
+
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class LeaderboardRefreshButtonBehaviour : MonoBehaviour {
+
+	void OnClick()
+	{
+		transform.parent.parent.SendMessage("LoginEvent",SendMessageOptions.DontRequireReceiver);
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class LeaderboardUpgradeButtonBehaviour : MonoBehaviour {
+
+	void OnClick()
+	{
+		transform.parent.parent.SendMessage("UpgradeAccountEvent",SendMessageOptions.DontRequireReceiver);
+	}
+}

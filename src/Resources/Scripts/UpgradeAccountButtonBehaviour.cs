@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class UpgradeAccountButtonBehaviour : MonoBehaviour {
+	
+	private void OnClick() {
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using MobUI.Manager;
+
+public class BH03RetryButtonBehaviour : MonoBehaviour {
+
+	void OnClick(){
+		MobUIPopupManager.Singleton.LoadScene("GenericLevel");
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using MobUI.Manager;
+
+public class LastPlayedWorldSaveStateBehaviour : MonoBehaviour
+{
+	void Awake () {
+		MobUILoadSaveManager.Singleton.SetElement("lastWorldPlayed", MobUILoadSaveManager.Singleton.GetCurrentWorld());
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+using MobUI.Manager;
+
+public class LoginFacebookButtonBehaviour : MonoBehaviour {
+	void OnClick()
+	{
+	}
+}

@@ -1,0 +1,10 @@
+using MobUI.Manager;
+using UnityEngine;
+
+public class RateButtonBehaviour : MonoBehaviour {
+
+    void OnClick()
+    {
+        MobUIRateManager.Rate();
+    }
+}
