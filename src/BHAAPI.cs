@@ -125,7 +125,7 @@ public class BHAAPI
         string moPubID = MobUIConstantsManager.Singleton.GetElement<string>("BHMoPub", "ANDROID.ID");        
         string moPubInterstitialID = MobUIConstantsManager.Singleton.GetElement<string>("BHMoPub", "ANDROID.Interstitial");
         Singleton.AddComponent(typeof(MoPubAndroidManager));
-        MobUI.BHMopub.Singleton.Initilize(moPubID, moPubInterstitialID, BHBannerType.Phone320x50, BHBannerPosition.BottomCenter);
+        MobUI.BHMopub.Singleton.Initilize(moPubID, moPubInterstitialID, BHBannerType.BANNER_320x50, BHBannerPosition.BOTTOM_CENTER);
     }
 
     public void InitializeMdotM()

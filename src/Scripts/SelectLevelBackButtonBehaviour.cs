@@ -1,6 +1,5 @@
 using UnityEngine;
 using MobUI.Manager;
-using MobUI.Component;
 
 public class SelectLevelBackButtonBehaviour : MonoBehaviour 
 {

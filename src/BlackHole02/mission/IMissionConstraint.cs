@@ -8,13 +8,6 @@ using MobUI.Manager;
 namespace BH02.Mission
 {
     
-    public interface IMissionConstraint
-    {
-        bool Check(Data data);
-
-        void Reset();
-    }
-
     public class HeightMissionConstraint : IMissionConstraint
     {
         private float height;

@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-using MobUI.Popup;
 using MobUI.JSONParser;
 using MobUI.Manager;
 using Data = System.Collections.Hashtable;

@@ -1,5 +1,3 @@
-using GALBENO.Configurations;
-using GALBENO.Utilities;
 using MobUI.Manager;
 using UnityEngine;
 

@@ -4,7 +4,6 @@ using System;
 
 using MobUI.Manager;
 
-public delegate void ClickDelegate(GameObject currentInstance);
 
 public class UIAlertPopup : MonoBehaviour {
 

@@ -1,5 +1,4 @@
 using MobUI.Manager;
-using Sample;
 using UnityEngine;
 
 public class BH03OpenLastWorldBehaviour : MonoBehaviour {

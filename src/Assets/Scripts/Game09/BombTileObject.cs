@@ -22,6 +22,7 @@ public class BombTileObject : TileObject {
     public void Activate()
     {
         UISprite[] sprites = gameObject.GetComponentsInChildren<UISprite>();
+        transform.GetChild(0).GetChild(0).GetComponent<UISpriteAnimation>().enabled = true;
         tileType = TileObject.TileType.ACTIVE_BOMB;
 
 		if (!isExploding) {

@@ -5,12 +5,10 @@ namespace CandyMaze.Level {
 	using System.Collections.ObjectModel;
   	using System;
 	using System.Linq;
-	using PathologicalGames;
-	using MiniJSON;
   	using Util;
   	using MobUI.Manager;
 
-	using LevelObjects = List<System.Collections.Hashtable>;
+	using LevelObjects = System.Collections.Generic.List<System.Collections.Hashtable>;
 	using SystemObject = System.Object;
 
 	internal static class MiniJSONHelper {
@@ -74,5 +72,22 @@ namespace CandyMaze.Level {
 	    public readonly int                 	tutorial;
 	    public readonly float               	timeLimit;
 	    public readonly ReadOnlyCollection<CandyTileInfo> 	tileMap;
+	}
+
+	// Tile x grows rightward and y upward (TileObject moves UP to tileY + 1).
+	public static class CandyLevelReader {
+
+		public static CandyLevelInfo Load( int world, int level ) {
+			var asset = (TextAsset)Resources.Load(string.Format("Levels/candyLevel.{0}.{1}", world, level));
+			return Parse((Hashtable)MiniJSON.jsonDecode(asset.text));
+		}
+
+		public static CandyLevelInfo Parse( Hashtable table ) {
+			var tiles = new LevelObjects(((ArrayList)table["tiles"]).Cast<Hashtable>());
+			return new CandyLevelInfo(table.GetEnum<CandyLevelType>("type"), table.GetInt("width"), table.GetInt("height"),
+				tiles.Select(tile => new CandyTileInfo(tile.GetEnum<TileObject.TileType>("type"), tile.GetInt("x"), tile.GetInt("y"),
+					tile.GetIntOrDefault("level", 3), tile.GetFloatOrDefault("velocity", 1.0f), tile.GetEnumOrDefault("color", TileObject.KeyLockColor.NONE))),
+				table.GetIntOrDefault("tutorial", 0), table.GetFloatOrDefault("timeLimit", 0.0f));
+		}
 	}
 }

@@ -7,7 +7,7 @@ public class BannerAdsControlBehaviour : MonoBehaviour
 {
 	public BHBannerPosition Position;
 	public BHBannerType TypePhone;
-	public BHBannerType TypeTablet = BHBannerType.Type320x50;
+	public BHBannerType TypeTablet = BHBannerType.BANNER_320x50;
 	
 	private UIWidget widget;
 	

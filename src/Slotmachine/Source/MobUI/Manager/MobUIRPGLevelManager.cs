@@ -87,6 +87,7 @@ namespace MobUI.Manager {
 							MobUILoadSaveManager.Singleton.SetTempElement<int>("LastSceneID", Application.loadedLevel);
 							var cameraFinder = NGUITools.FindInParents<UICamera>(go);
 							MobUILoadSaveManager.Singleton.SetTempElement<UICamera>("LastSceneCamera", cameraFinder);							
+					        MobUILoadSaveManager.Singleton.SetTempElement<bool>("tutorial.store.start", true);
 					        MobUILoadSaveManager.Singleton.SetTempElement<string>("StoreLoadSection", "0");
 					        Application.LoadLevelAdditive("Store");
 					    },

@@ -28,9 +28,9 @@ namespace MobUI.Manager
 			
 			string lastVersion = string.Empty;
 			if (MobUILoadSaveManager.Singleton.Contains("rate.lastVersion"))
-				lastVersion = MobUILoadSaveManager.Singleton.GetElement<string>("rate.AppVersion");
+				lastVersion = MobUILoadSaveManager.Singleton.GetElement<string>("rate.lastVersion");
 			
-			string appVersion = MobUIConstantsManager.Singleton.GetElement<string>("plugins", "General.AppVersion");
+			string appVersion = MobUIConstantsManager.Singleton.GetElement<string>("plugins", "General.version");
 			
 			if (!appVersion.Equals(lastVersion)) {				
 				if (showCount > MobUIRateManagerConstants.NUMBER_TO_ACTIVE) {

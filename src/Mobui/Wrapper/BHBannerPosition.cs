@@ -1,0 +1,10 @@
+public enum BHBannerPosition
+{
+	BOTTOM_CENTER,
+	BOTTOM_LEFT,
+	BOTTOM_RIGHT,
+	CENTERED,
+	TOP_CENTER,
+	TOP_LEFT,
+	TOP_RIGHT
+}
