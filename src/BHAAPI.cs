@@ -78,7 +78,7 @@ public class BHAAPI
 
     public void AddAPIManager()
     {
-        BHAPIObject.AddComponent<BHAPIBehaviour>();
+        BHAPIBehaviour = BHAPIObject.AddComponent<BHAPIBehaviour>();
     }
 
     public Component AddComponent(Type type)

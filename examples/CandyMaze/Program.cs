@@ -1,19 +1,22 @@
 // Does Unity's part for Candy Maze: builds the main menu scene, loads it, runs frames and reads commands.
 using System;
+using System.IO;
 using UnityEngine;
 
+TextWriter output = Console.Out;
+Console.SetOut(TextWriter.Null);
 Host.PlayerPrefsPath = "candymaze.playerprefs";
-GameObject popup = PopupPrefab("UIPopup", typeof(UIPopup));
+GameObject popup = PopupPrefab("UIPopup", typeof(UIPopup), true);
 GameObject image = Host.Prefab("PopupImage");
 Make("Sprite", image.transform, typeof(UISprite));
 Make("Label", image.transform, typeof(UILabel));
 popup.GetComponent<UIPopup>().ImagePrefab = image;
-GameObject alert = PopupPrefab("UIAlertPopup", typeof(UIAlertPopup));
+GameObject alert = PopupPrefab("UIAlertPopup", typeof(UIAlertPopup), false);
 Host.RegisterScene("MainMenu", () => BuildMainMenu(popup, alert));
 Application.LoadLevel("MainMenu");
 Host.Frames(30);
 int logged = PrintLog(0);
-Console.WriteLine("Commands: click <path>, frames <n>, key <KeyCode>, pause, resume, print [path], quit");
+output.WriteLine("Commands: click <path>, frames <n>, key <KeyCode>, pause, resume, print [path], quit");
 
 string line;
 while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
@@ -25,9 +28,9 @@ while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
 	switch (words[0])
 	{
 		case "click":
-			GameObject target = arg == null ? null : GameObject.Find(arg);
-			Console.WriteLine(target != null && NGUIHost.Click(target) ? "clicked " + arg : "cannot click " + arg);
-			Host.Frames(10);
+			Transform target = Resolve(arg);
+			output.WriteLine(target != null && NGUIHost.Click(target.gameObject) ? "clicked " + arg : "cannot click " + arg);
+			Host.Frames(15);
 			break;
 		case "frames":
 			Host.Frames(int.TryParse(arg, out int n) ? n : 1);
@@ -35,13 +38,13 @@ while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
 		case "key":
 			if (!Enum.TryParse(arg, out KeyCode key))
 			{
-				Console.WriteLine("unknown key " + arg);
+				output.WriteLine("unknown key " + arg);
 				break;
 			}
 			Host.PressKey(key);
 			Host.Frames(1);
 			Host.ReleaseKey(key);
-			Host.Frames(10);
+			Host.Frames(15);
 			break;
 		case "pause":
 			Host.Pause(true);
@@ -49,7 +52,7 @@ while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
 			break;
 		case "resume":
 			Host.Pause(false);
-			Host.Frames(10);
+			Host.Frames(15);
 			break;
 		case "print":
 			if (arg == null)
@@ -58,43 +61,53 @@ while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
 					if (t.parent == null)
 						Print(t, "");
 			}
-			else if (GameObject.Find(arg) != null)
-				Print(GameObject.Find(arg).transform, "");
+			else if (Resolve(arg) != null)
+				Print(Resolve(arg), "");
 			else
-				Console.WriteLine("not found: " + arg);
+				output.WriteLine("not found: " + arg);
 			break;
 		default:
-			Console.WriteLine("unknown command " + words[0]);
+			output.WriteLine("unknown command " + words[0]);
 			break;
 	}
 	logged = PrintLog(logged);
 	if (Host.QuitRequested)
 	{
-		Console.WriteLine("the game quit");
+		output.WriteLine("the game quit");
 		break;
 	}
 }
 
-static int PrintLog(int from)
+int PrintLog(int from)
 {
 	for (int i = from; i < Host.Log.Count; i++)
-		Console.WriteLine("log: " + Host.Log[i]);
+		output.WriteLine("log: " + Host.Log[i]);
 	return Host.Log.Count;
 }
 
-static void Print(Transform t, string indent)
+void Print(Transform t, string indent)
 {
 	GameObject go = t.gameObject;
-	string text = indent + go.name + (go.activeSelf ? "" : " (inactive)");
+	bool hidden = !go.activeSelf && (t.parent == null || t.parent.gameObject.activeInHierarchy);
+	string text = indent + go.name + (hidden ? " (inactive)" : "");
 	UILabel label = go.GetComponent<UILabel>();
 	if (label != null)
 		text += " \"" + label.text + "\"";
 	UISprite sprite = go.GetComponent<UISprite>();
 	if (sprite != null)
-		text += " [" + sprite.spriteName + (sprite.enabled ? "" : ", hidden") + "]";
-	Console.WriteLine(text);
+		text += " [" + sprite.spriteName + "]" + (sprite.enabled ? "" : " hidden");
+	output.WriteLine(text);
 	for (int i = 0; i < t.childCount; i++)
 		Print(t.GetChild(i), indent + "  ");
+}
+
+static Transform Resolve(string path)
+{
+	string[] parts = (path ?? "").Split('/', 2);
+	GameObject root = GameObject.Find(parts[0]);
+	if (root == null)
+		return null;
+	return parts.Length == 1 ? root.transform : root.transform.Find(parts[1]);
 }
 
 static GameObject Make(string name, Transform parent, params Type[] components)
@@ -117,14 +130,15 @@ static GameObject Button(string name, Transform parent, Type behaviour, string t
 static GameObject Toggle(string name, Transform parent, Type behaviour)
 {
 	GameObject toggle = Button(name, parent, behaviour, name);
-	Make("Disable", toggle.transform, typeof(UISprite)).GetComponent<UISprite>().spriteName = "disabled";
+	Make("Disable", toggle.transform, typeof(UISprite)).GetComponent<UISprite>().spriteName = "cross";
 	return toggle;
 }
 
-static GameObject PopupPrefab(string name, Type popup)
+static GameObject PopupPrefab(string name, Type popup, bool close)
 {
 	GameObject root = Host.Prefab(name);
 	root.AddComponent(typeof(UIAnchor));
+	root.AddComponent(typeof(UIPanel));
 	root.AddComponent(popup);
 	Make("Title", root.transform, typeof(UILabel));
 	Transform text = Make("Text", root.transform).transform;
@@ -136,7 +150,8 @@ static GameObject PopupPrefab(string name, Type popup)
 	Button("Button1", root.transform, typeof(PopupClickDelegateBehaviour), "");
 	Button("Button2", root.transform, typeof(PopupClickDelegateBehaviour), "");
 	Make("Images", root.transform, typeof(UIGrid));
-	Button("CloseButton", root.transform, typeof(PopupClickDelegateBehaviour), "X");
+	if (close)
+		Button("CloseButton", root.transform, typeof(PopupClickDelegateBehaviour), "X");
 	return root;
 }
 
@@ -150,6 +165,8 @@ static void BuildMainMenu(GameObject popup, GameObject alert)
 	popups.AlertPopup = alert;
 
 	Transform menu = Make("Menu", ui).transform;
+	foreach (string key in new[] { "gold", "buck" })
+		Make(key, menu, typeof(UILabel), typeof(StoreDataDisplayBehaviour)).GetComponent<StoreDataDisplayBehaviour>().PersistKey = key;
 	Button("Store", menu, typeof(StoreButtonBehaviour), "Store").GetComponent<StoreButtonBehaviour>().CameraUI = ui.GetComponent<UICamera>();
 	Transform like = Make("LikePopup", menu).transform;
 	Button("LikeUs", like, typeof(LikeUsButtonBehaviour), "Like us");

@@ -48,7 +48,7 @@ public class BH03SelectLevelGridBehaviour : MonoBehaviour
 		
 		TotalElements = levels.Count;
 
-        totalPages = (TotalElements / ElementsPage) + 1;
+        totalPages = (TotalElements + ElementsPage - 1) / ElementsPage;
 
 		var startPage = currentPage / ElementsPage;
 

@@ -4,6 +4,9 @@ using UnityEngine;
 public class UIPanel : MonoBehaviour
 {
 	public Vector4 clipRange;
+
+	// NGUI's panels redraw here; popups broadcast it to refresh at once
+	protected void LateUpdate () { }
 }
 
 public class UIRoot : MonoBehaviour { }

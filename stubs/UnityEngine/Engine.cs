@@ -141,6 +141,7 @@ namespace UnityEngine
 				Time.realtimeSinceStartup += Host.DeltaTime;
 				Input.NextFrame();
 				GUI.NextFrame();
+				Flush(); // destroys asked between frames (e.g. in Awake of a loaded scene) are done before Start
 				foreach (var b in Behaviours()) if (b.isOn && !b.started && !b.destroyed) { b.started = true; Call(b, "Start"); }
 				foreach (var b in Behaviours()) if (b.isOn && b.started && !b.destroyed) Call(b, "Update");
 				foreach (var c in routines.ToArray())

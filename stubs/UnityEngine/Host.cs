@@ -31,6 +31,7 @@ namespace UnityEngine
 			GUI.NextFrame();
 			GUI.NextFrame();
 			Time.Clear();
+			Random.Reset();
 			Application.level = "";
 			DeltaTime = 1f / 30f;
 			Log.Clear();

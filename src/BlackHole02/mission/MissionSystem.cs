@@ -429,7 +429,7 @@ namespace BH02.Mission
             foreach (AbstractMission m in missions)
             {
                 selected -= m.Stars;
-                if (selected <= 0)
+                if (selected < 0)
                 {
                     mission = m;
                     break;

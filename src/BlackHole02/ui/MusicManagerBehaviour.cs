@@ -28,8 +28,9 @@ public class MusicManagerBehaviour : MonoBehaviour {
         if (playList.Count != 0 && !audio.isPlaying)
         {
             MusicInfo info = playList[0];
+            List<MusicInfo> rest = playList.GetRange(1, playList.Count - 1);
             MobUIMusicManager.Singleton.PlayMusic(info.Music, info.Loop);
-            playList.Remove(info);
+            playList.AddRange(rest);
         }
 
         audio.volume = (MobUILoadSaveManager.Singleton.GetMusic()) ? MobUIMusicManager.Singleton.MusicVolume : 0;

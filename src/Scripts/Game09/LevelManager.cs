@@ -139,6 +139,8 @@ public class LevelManager : MonoBehaviour
 				tile.tileColor = info.color;
 				tile.SetTilePosition (info.x, info.y);
 				tile.RefreshTransformPosition ();
+				if (info.type == TileObject.TileType.ACTIVE_BOMB)
+						((BombTileObject)tile).Activate ();
 				return tile;
 		}
 

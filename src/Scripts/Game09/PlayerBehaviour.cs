@@ -77,9 +77,7 @@ public class PlayerBehaviour : MonoBehaviour
 				bombHighlight.SetDragActive (false);
 
 				if (empty && IsPlaying ()) {
-						var bomb = (BombTileObject)LevelManager.GetInstance ().CreateTile (new CandyTileInfo (TileObject.TileType.ACTIVE_BOMB, x, y, 0, 1.0f, TileObject.KeyLockColor.NONE));
-						tileMap.tileMap [x, y] = bomb;
-						bomb.Activate ();
+						tileMap.tileMap [x, y] = LevelManager.GetInstance ().CreateTile (new CandyTileInfo (TileObject.TileType.ACTIVE_BOMB, x, y, 0, 1.0f, TileObject.KeyLockColor.NONE));
 
 						if (!BombTutorial && !LevelManager.GetInstance ().UnlimitedBombs)
 								RENVINIXLoadSaveManager.SpendConsumableBomb ();

@@ -168,7 +168,11 @@ public class PlayerTileObject : TileObject
 			break;
 		case TileType.EXIT:
 			walkDirection = MoveDirection.NONE;
-			LevelManager.GetInstance().ShowVictory();
+			// The time may run out during the last step.
+			if (LevelManager.GetInstance().IsPlaying)
+			{
+				LevelManager.GetInstance().ShowVictory();
+			}
 			break;
 		}
 	}

@@ -272,6 +272,7 @@ namespace BHPlugins.GooglePlay
 			{
 					handler.Fail(error);
 			}
+			buyProductHandlers.Clear();
 			QueryBilling();
 		}
 

@@ -88,7 +88,7 @@ public class SceneBackControlBehaviour : MonoBehaviour
                 GALBENO.PlayscapePlugin.Singleton.Analytics(MobUILoadSaveManager.Singleton.GetElement<string>("PlayscapeOutaftertryBuy"));
             }
 
-            if (!MobUILoadSaveManager.Singleton.GetTempElement<Boolean>("PlayscapeAnalyticsBuyAnything"))
+            if (!MobUILoadSaveManager.Singleton.ContainsTemp("PlayscapeAnalyticsBuyAnything") || !MobUILoadSaveManager.Singleton.GetTempElement<Boolean>("PlayscapeAnalyticsBuyAnything"))
             {
                 GALBENO.PlayscapePlugin.Singleton.Analytics(string.Format("Price1/Store/Src{0}/CloseAtOnce/Coins{1}/Bucks{2}", MobUILoadSaveManager.Singleton.GetTempElement<Int32>("LastSceneID"), GALBENO.PlayscapePlugin.Singleton.CurrentCoins, MobUILoadSaveManager.Singleton.GetGold()));
             }

@@ -23,7 +23,7 @@ public class StoreBackButtonBehaviour : MonoBehaviour
 				GALBENO.PlayscapePlugin.Singleton.Analytics(MobUILoadSaveManager.Singleton.GetElement<string>("PlayscapeOutaftertryBuy"));
 			}
 
-			if(!MobUILoadSaveManager.Singleton.GetTempElement<bool>("PlayscapeAnalyticsBuyAnything"))
+			if(!MobUILoadSaveManager.Singleton.ContainsTemp("PlayscapeAnalyticsBuyAnything") || !MobUILoadSaveManager.Singleton.GetTempElement<bool>("PlayscapeAnalyticsBuyAnything"))
 			{
 				GALBENO.PlayscapePlugin.Singleton.Analytics(string.Format("Price1/Store/Src{0}/CloseAtOnce/Coins{1}/Bucks{2}",MobUILoadSaveManager.Singleton.GetTempElement<int>("LastSceneID"),GALBENO.PlayscapePlugin.Singleton.CurrentCoins,MobUILoadSaveManager.Singleton.GetGold()));
 			}

@@ -35,10 +35,6 @@ namespace MobUI.Manager {
 			}
 		}
 		
-		public void LoginWithFacebook(Action success, Action<String> fail) {
-			((MobUISagaBaseState)this.stateMachine.CurrentState).LoginWithFacebook(success, fail);
-		}
-		
 		public void Update() {
 			this.stateMachine.Update();
 		}
