@@ -75,6 +75,24 @@ public abstract class GameTest
 		return NGUIHost.Click(go);
 	}
 
+	protected static string Text(string path)
+	{
+		return GameObject.Find(path).GetComponent<UILabel>().text;
+	}
+
+	protected static string Text(Component root, string path)
+	{
+		return root.transform.Find(path).GetComponent<UILabel>().text;
+	}
+
+	protected static void Escape()
+	{
+		Host.PressKey(KeyCode.Escape);
+		Host.Frames(1);
+		Host.ReleaseKey(KeyCode.Escape);
+		Host.Frames(2);
+	}
+
 	protected static string[] Errors()
 	{
 		return Host.Log.Where(l => l.StartsWith("Error: ")).ToArray();

@@ -44,24 +44,6 @@ public class MenuTests : GameTest
 		return popups;
 	}
 
-	static string Text(Transform t, string path)
-	{
-		return t.Find(path).GetComponent<UILabel>().text;
-	}
-
-	static string Text(string path)
-	{
-		return GameObject.Find(path).GetComponent<UILabel>().text;
-	}
-
-	static void Escape()
-	{
-		Host.PressKey(KeyCode.Escape);
-		Host.Frames(1);
-		Host.ReleaseKey(KeyCode.Escape);
-		Host.Frames(1);
-	}
-
 	[Fact]
 	public void J2_MusicAndSound_TogglesPersistAndMusicFollowsSetting()
 	{

@@ -85,14 +85,6 @@ public class SelectTests : GameTest
 		Host.Frames(60);
 	}
 
-	static void Escape()
-	{
-		Host.PressKey(KeyCode.Escape);
-		Host.Frames(1);
-		Host.ReleaseKey(KeyCode.Escape);
-		Host.Frames(2);
-	}
-
 	[Fact]
 	public void J5_SelectWorld_ShowsWorldsPagesBuysOpensAndReturns()
 	{

@@ -16,11 +16,6 @@ public class SocialTests : GameTest
 		return root.transform.Find(path).gameObject.activeSelf;
 	}
 
-	static string Text(Component root, string path)
-	{
-		return root.transform.Find(path).GetComponent<UILabel>().text;
-	}
-
 	// The leaderboard panel as LeaderboardControlBehaviour and its states find it, with a score row prefab.
 	static LeaderboardControlBehaviour BuildLeaderboard()
 	{

@@ -135,8 +135,6 @@ public class StoreTests : GameTest
 		return Object.FindObjectsOfType(typeof(StoreTabDragButtonBehaviour)).Cast<StoreTabDragButtonBehaviour>().First(b => b.Index == index).gameObject;
 	}
 
-	static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
-
 	static Transform[] Shown(string popups)
 	{
 		var t = GameObject.Find(popups).transform;
