@@ -7,7 +7,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Base of every test: the engine, the game's singletons and the plug-in stand-ins start afresh.
-public abstract class GameTest
+public abstract class GameTest : IDisposable
 {
 	protected GameTest()
 	{
@@ -24,6 +24,12 @@ public abstract class GameTest
 		AdColony.Reset();
 		FlurryAndroid.Reset();
 		Playscape.Reset();
+	}
+
+	// Destroys what the test left, so that nothing (such as a behaviour's thread) outlives it.
+	public virtual void Dispose()
+	{
+		Host.Reset();
 	}
 
 	// Builds a scene the way Unity loads one: Awake runs once the whole hierarchy exists.

@@ -9,12 +9,13 @@ using MobUI.Manager;
 using UnityEngine;
 using Xunit;
 
-public class ProgressTests : GameTest, IDisposable
+public class ProgressTests : GameTest
 {
 	static string prefsFile;
 
-	public void Dispose()
+	public override void Dispose()
 	{
+		base.Dispose();
 		if (prefsFile != null)
 			File.Delete(prefsFile);
 		prefsFile = null;
