@@ -26,6 +26,8 @@ public abstract class GameTest : IDisposable
 		Playscape.Reset();
 	}
 
+	protected static MobUI.Manager.MobUILoadSaveManager Save { get { return MobUI.Manager.MobUILoadSaveManager.Singleton; } }
+
 	// Destroys what the test left, so that nothing (such as a behaviour's thread) outlives it.
 	public virtual void Dispose()
 	{

@@ -5,8 +5,6 @@ using Xunit;
 
 public class SelectTests : GameTest
 {
-	static MobUILoadSaveManager Save { get { return MobUILoadSaveManager.Singleton; } }
-
 	static DragPanedPagedIndexerBehaviour Indexer(GameObject root)
 	{
 		var indexer = Make(root, "Indexer", typeof(DragPanedPagedIndexerBehaviour));

@@ -9,8 +9,6 @@ using Xunit;
 
 public class SocialTests : GameTest
 {
-	static MobUILoadSaveManager Save { get { return MobUILoadSaveManager.Singleton; } }
-
 	static bool Active(Component root, string path)
 	{
 		return root.transform.Find(path).gameObject.activeSelf;

@@ -6,8 +6,6 @@ using Xunit;
 
 public class StoreTests : GameTest
 {
-	static MobUILoadSaveManager Save { get { return MobUILoadSaveManager.Singleton; } }
-
 	// Popup and alert templates under a PopupControlBehaviour, as the scenes hold them.
 	static GameObject Popups(GameObject parent, bool store)
 	{
