@@ -24,6 +24,11 @@ public class BHUtil
 
     public void ShowAlert(string title, string message, string button1Text, Action button1Click, string button2Text = null, Action button2Click = null, Action cancel = null)
     {
+        bool clicked = false;
+        MobUIPopupManager.Singleton.ShowAlertPopup(title, message,
+            button1Text, (GameObject go) => { clicked = true; if (button1Click != null) button1Click(); },
+            button2Text, (GameObject go) => { clicked = true; if (button2Click != null) button2Click(); },
+            () => { if (!clicked && cancel != null) cancel(); });
     }
 
     public void ShowWebView(string title, string url, bool control = true)
@@ -33,10 +38,12 @@ public class BHUtil
 
     public void ShowActivityView(string title, string message = "")
     {
+        MobUIPopupManager.Singleton.Loading = true;
     }
 
     public void HideActivityView()
     {
+        MobUIPopupManager.Singleton.Loading = false;
     }
 
     public void PostOnFacebook(string text)

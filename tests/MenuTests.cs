@@ -151,6 +151,28 @@ public class MenuTests : GameTest
 		Escape();
 		Click(popups.transform.GetChild(0).Find("Button1").gameObject);
 		Assert.True(Host.QuitRequested);
+
+		// the debug screen's alert: each button runs its own action and closes it; its loading view goes after a second
+		new GameObject("Debug").AddComponent<DebugEtceteraBehaviour>();
+		Host.PressButton("Popup");
+		Host.Frames(1);
+		Transform debug = popups.transform.GetChild(0);
+		Assert.Equal("Titulo Mensagem Ok Cancel", string.Join(" ", Array.ConvertAll(new[] { "Title", "Text/Label", "Button1/Label", "Button2/Label" }, p => Text(debug, p))));
+		Click(debug.Find("Button1").gameObject);
+		Host.Frames(1);
+		Assert.Contains("http://www.gamestudio.example", Host.Urls);
+		Assert.Equal(0, popups.transform.childCount);
+		Host.PressButton("Popup");
+		Host.Frames(1);
+		Click(popups.transform.GetChild(0).Find("Button2").gameObject);
+		Host.Frames(1);
+		Assert.Contains("Testando android 2", Host.Log);
+		Assert.DoesNotContain("Cancel", Host.Log);
+		Host.PressButton("Show");
+		Host.Frames(1);
+		Assert.True(MobUIPopupManager.Singleton.Loading);
+		Host.Frames(31);
+		Assert.False(MobUIPopupManager.Singleton.Loading);
 		Assert.Empty(Errors());
 	}
 
@@ -461,6 +483,9 @@ public class MenuTests : GameTest
 		TweenRotationFrom.Begin(sprite, 0.5f, 90f);
 		TweenSliderValue.Begin(slider, 0.25f, 0.5f);
 		TweenFadeAudio.Begin(slider, 0f, 0.5f);
+		var fader = Make("Fader", typeof(AudioSource)).AddComponent<TweenFadeAudio>();
+		fader.from = 1f;
+		fader.to = 0.5f;
 		TweenAnchorOffSet.Begin(Make("Anchor", typeof(UIAnchor)), 0.5f, new Vector2(0.5f, 0f));
 		Host.Frames(15);
 		Assert.Equal("50 gold", label.GetComponent<UILabel>().text);
@@ -472,6 +497,7 @@ public class MenuTests : GameTest
 		Assert.Equal(90f, sprite.transform.localRotation.eulerAngles.z, 3);
 		Assert.Equal(0.25f, slider.GetComponent<UISlider>().sliderValue, 4);
 		Assert.Equal(0f, slider.audio.volume);
+		Assert.Equal(0.5f, fader.audio.volume);
 		Assert.Equal(new Vector2(0.5f, 0f), GameObject.Find("Anchor").GetComponent<UIAnchor>().relativeOffset);
 
 		// tiled parallax: the first column and row are shortened by the parallax difference

@@ -1,3 +1,6 @@
+using System.Collections;
+using BH02.Mission;
+using MobUI.JSONParser;
 using MobUI.Manager;
 using UnityEngine;
 using Xunit;
@@ -177,6 +180,17 @@ public class PlayTests : GameTest
 		Assert.True(Einstein.potionEffect);
 		Assert.Null(At(4, 2));
 		Assert.True(lm.victorySaved);
+
+		// tutorial panels that start before the level's own Start: a level without tutorial turns none on
+		MobUILoadSaveManager.Singleton.SetCurrentLevel(0);
+		LoadScene("GenericLevel", () => {
+			Make("UI Root/Tutorial1", typeof(BombTutorialBehaviour), typeof(PotionTutorialBehaviour));
+			Make("UI Root/Tutorial2", typeof(TimeMachineTutorialBehaviour));
+			BuildLevel();
+		});
+		Host.Frames(1);
+		lm = LevelManager.GetInstance();
+		Assert.False(lm.UnlimitedBombs || lm.UnlimitedPotions || lm.UnlimitedTimeMachine);
 		Assert.Empty(Errors());
 	}
 
@@ -225,7 +239,14 @@ public class PlayTests : GameTest
 		Swipe(0, 20);
 		AssertAt(0, 5);
 		Assert.Null(At(0, 3));
-		Assert.False(Get<BoxCollider>("UI Root/HUD/Potion").enabled);
+		Object.Destroy(GameObject.Find("StoreRoot"));
+		Host.Frames(30);
+		Assert.True(Click("UI Root/HUD/Potion"));
+		Assert.NotNull(GameObject.Find("StoreRoot"));
+		Object.Destroy(GameObject.Find("StoreRoot"));
+		Host.Frames(1);
+		NGUIHost.Drag(GameObject.Find("UI Root/HUD/Bomb"), new Vector2(0, 20));
+		Assert.NotNull(GameObject.Find("StoreRoot"));
 
 		new GameObject("BombTutorial").AddComponent<BombTutorialBehaviour>();
 		Host.Frames(10);
@@ -242,6 +263,7 @@ public class PlayTests : GameTest
 		var save = MobUILoadSaveManager.Singleton;
 		save.FinishLevel(0, 0, 1);
 		save.SetElement<int>("like.showCount", 9);
+		save.SetElement("currentMissions", new ArrayList { ProgressTests.Saved("combo/candies3", 0), ProgressTests.Saved("walk/steps50", 0), ProgressTests.Saved("lose/once", 0) }.toJson());
 		int gold = save.GetGold();
 		var lm = Play(0, 0);
 		Assert.Null(GameObject.Find("UI Root/Win"));
@@ -251,6 +273,10 @@ public class PlayTests : GameTest
 		Assert.Equal(3, save.GetStarsLevel(0, 0));
 		Assert.True(save.IsLevelUnlocked(0, 1));
 		Assert.Equal(gold + 50, save.GetGold());
+		var missions = MissionSystem.Singleton.CurrentMissions;
+		Assert.True(missions[0].IsComplete);
+		Assert.Equal("Walk 4/50 tiles", missions[1].Description);
+		Assert.Contains("\"current\":4", save.GetElement<string>("currentMissions"));
 		Host.Frames(60);
 		Assert.Equal("Pet Shop Escape", Get<UILabel>("UI Root/Win/LevelInfo/WorldLabel").text);
 		Assert.Equal("Level 1", Get<UILabel>("UI Root/Win/LevelInfo/LevelLabel").text);
@@ -273,6 +299,7 @@ public class PlayTests : GameTest
 		Host.Frames(61);
 		Host.DeltaTime = 1f / 30f;
 		Assert.False(lm.IsPlaying);
+		Assert.True(missions[2].IsComplete);
 		Assert.Equal("popup.game.lose.title".Localize(), Get<UILabel>("UI Root/Lose/Title").text);
 		Assert.Equal("level".Localize() + " 3", Get<UILabel>("UI Root/Lose/LevelInfo/LevelLabel").text);
 		Swipe(20, 0);
@@ -297,6 +324,42 @@ public class PlayTests : GameTest
 		Host.PressKey(KeyCode.Escape);
 		Host.Frames(2);
 		Assert.Equal("SelectLevel", Application.loadedLevelName);
+		Assert.Empty(Errors());
+	}
+
+	[Fact]
+	public void Rules_TheWorldsLastExitShowsItsEndCutsceneThenTheWin()
+	{
+		var end = new Material(null);
+		Host.RegisterScene("CutsceneScene", () =>
+		{
+			var root = Make("Cutscene", typeof(UIRoot));
+			Make(root, "Control/Image", typeof(UITexture));
+			Make(root, "Control").AddComponent<CutsceneControlBehaviour>().CutScene = new[] { new CutSceneWorld { End = end } };
+			Make(root, "Button", typeof(BoxCollider), typeof(CutsceneButtonBehaviour));
+		});
+		Play(0, 48);
+		Swipe(20, 0);
+		Assert.NotNull(GameObject.Find("UI Root/Win"));
+		Assert.Null(GameObject.Find("Cutscene"));
+
+		var lm = Play(0, 49);
+		Swipe(20, 0);
+		Assert.False(lm.victorySaved);
+		Assert.Same(end, Get<UITexture>("Cutscene/Control/Image").material);
+		Assert.NotNull(GameObject.Find("GameBasics"));
+		Click("Cutscene/Button");
+		Host.Frames(1);
+		Assert.Null(GameObject.Find("Cutscene"));
+		Assert.Equal(3, MobUILoadSaveManager.Singleton.GetStarsLevel(0, 49));
+		Assert.NotNull(GameObject.Find("UI Root/Win"));
+
+		lm = Play(0, 49);
+		Swipe(20, 0);
+		Escape();
+		Assert.Null(GameObject.Find("Cutscene"));
+		Assert.True(lm.victorySaved);
+		Assert.Equal("GenericLevel", Application.loadedLevelName);
 		Assert.Empty(Errors());
 	}
 

@@ -38,7 +38,7 @@ public class ProgressTests : GameTest
 	}
 
 	// A mission as the game saves it: its json from Data/Missions with its id and progress.
-	static Hashtable Saved(string id, int current)
+	internal static Hashtable Saved(string id, int current)
 	{
 		Hashtable data = (Resources.Load("Data/Missions/" + id) as TextAsset).text.hashtableFromJson();
 		data["id"] = id;
@@ -117,6 +117,9 @@ public class ProgressTests : GameTest
 		Assert.Equal("head/cap", level2[0].Id);
 		Assert.Equal(4, level2.Sum(m => m.Stars));
 		Assert.Equal(3, level2.Select(m => m.GroupID).Distinct().Count());
+		UnityEngine.Random.seed = 1;
+		Assert.Equal(2, MissionSystem.Singleton.ChangeMission(level2[0]).Stars);
+		Assert.Equal(4, level2.Sum(m => m.Stars));
 
 		Restart(null);
 		var gone = Saved("lose/once", 0);
@@ -326,7 +329,7 @@ public class ProgressTests : GameTest
 		Assert.False(save.IsLevelUnlocked(1, 1));
 		Assert.Equal(new[] { 1, 0 }, save.GetLastUnlockedLevel());
 
-		save.SetCurrentLevel(2);
+		save.SetCurrentLevel(49);
 		Assert.Equal(0, save.GetNextLevel());
 		Assert.Equal(1, save.GetNextWorld());
 		save.SetCurrentWorld(1);

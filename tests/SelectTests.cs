@@ -96,7 +96,7 @@ public class SelectTests : GameTest
 
 		Assert.Equal("Pet Shop Escape", GameObject.Find("World0/Title").GetComponent<UILabel>().text);
 		Assert.Equal("Candy Shop Heist", GameObject.Find("World1/Title").GetComponent<UILabel>().text);
-		Assert.Equal("5/9", GameObject.Find("World0/Unlocked/Stars/Text").GetComponent<UILabel>().text);
+		Assert.Equal("5/150", GameObject.Find("World0/Unlocked/Stars/Text").GetComponent<UILabel>().text);
 		Assert.Null(GameObject.Find("World1/Unlocked"));
 		Assert.Equal("6", GameObject.Find("World1/Locked/Label").GetComponent<UILabel>().text);
 		Assert.Equal("Total: 5", GameObject.Find("Total").GetComponent<UILabel>().text);
@@ -149,7 +149,7 @@ public class SelectTests : GameTest
 		Host.Frames(2);
 
 		Assert.Equal("1. Pet Shop Escape", GameObject.Find("SelectLevel/Title").GetComponent<UILabel>().text);
-		Assert.Equal("4/9", GameObject.Find("SelectLevel/Progress").GetComponent<UILabel>().text);
+		Assert.Equal("4/150", GameObject.Find("SelectLevel/Progress").GetComponent<UILabel>().text);
 		Assert.Equal(-768f, GameObject.Find("SelectLevel/Panel").transform.localPosition.x);
 		Assert.Equal(1, GameObject.Find("SelectLevel/Indexer").GetComponent<DragPanedPagedIndexerBehaviour>().Position);
 		Assert.NotNull(GameObject.Find("Grid/Page 0/01"));
@@ -279,10 +279,10 @@ public class SelectTests : GameTest
 			fade = Make(root, "Fade", typeof(UISprite)).GetComponent<UISprite>();
 			fade.gameObject.AddComponent<FadeSpriteController>().startDelay = 0.2f;
 			Make(root, "Lock/Sprite", typeof(UISprite));
-			Make(root, "Lock", typeof(LockAnimationController));
+			Make(root, "Lock", typeof(LockAnimationController)).GetComponent<LockAnimationController>().animationFrequencyTime = 0.001f;
 		});
 		Save.SetCurrentWorld(0);
-		Save.SetCurrentLevel(2);
+		Save.SetCurrentLevel(49);
 		Application.LoadLevel("Game");
 		Click(Make("Next", typeof(BH03WinNextLevelButtonBehaviour)));
 		Host.Frames(2);
@@ -294,6 +294,7 @@ public class SelectTests : GameTest
 		Assert.Equal(0f, fade.color.a);
 		Host.Frames(20);
 		Assert.Equal(1f, fade.color.a);
+		Assert.NotEqual(0f, GameObject.Find("Cutscene/Lock/Sprite").transform.localRotation.eulerAngles.z);
 
 		Click("Cutscene/Button");
 		Assert.Equal("GenericLevel", Application.loadedLevelName);
@@ -306,6 +307,7 @@ public class SelectTests : GameTest
 		Assert.Same(backs[0], back.material);
 		Escape();
 		Assert.Equal("GenericLevel", Application.loadedLevelName);
+		Assert.False(Save.GetTempElement<bool>("hasCutSceneActived"));
 
 		Save.SetCurrentWorld(1);
 		Save.SetCurrentLevel(2);
@@ -387,8 +389,8 @@ public class SelectTests : GameTest
 		Assert.True(Save.IsLevelUnlocked(0, 1));
 		Assert.False(Save.IsLevelUnlocked(0, 2));
 
-		Save.SetCurrentLevel(2);
-		Save.FinishLevel(0, 2, 3);
+		Save.SetCurrentLevel(49);
+		Save.FinishLevel(0, 49, 3);
 		Assert.False(Save.IsLevelUnlocked(1, 0));
 		Assert.False(Save.IsWorldUnlocked(1));
 		Assert.Equal(new[] { 0, 1 }, Save.GetLastUnlockedLevel());
@@ -399,10 +401,11 @@ public class SelectTests : GameTest
 		Assert.True(Save.IsWorldUnlocked(1));
 		Assert.Equal(new[] { 1, 0 }, Save.GetLastUnlockedLevel());
 
-		Save.SetCurrentLevel(2);
+		Save.SetCurrentLevel(49);
 		Assert.Equal(1, Save.GetNextWorld());
 		Assert.Equal(0, Save.GetNextLevel());
 		Save.SetCurrentWorld(1);
+		Save.SetCurrentLevel(2);
 		Assert.Equal(53, Save.getPlayscapeLevel());
 		Assert.Equal(-1, Save.GetNextWorld());
 		Assert.Equal(-1, Save.GetNextLevel());

@@ -95,7 +95,7 @@ public class StoreTests : GameTest
 		c.PrefabItem = item;
 		c.StoreItemInfo = info.GetComponent<StoreItemInfoBehaviour>();
 		c.SectionButtons = root.transform.Find("Tabs");
-		c.LevelStatusBar = Make(root, "LevelBar");
+		c.LevelStatusBar = Make(root, "LevelBar", typeof(LevelStatusBarBehaviour));
 		c.DraggableItemPanel = panel;
 		c.Items = Make(panel, "Grid", typeof(UIGrid));
 		c.IAPIndex = 2;
@@ -321,6 +321,38 @@ public class StoreTests : GameTest
 		Buy();
 		Assert.Equal(50, Save.GetGold());
 		Assert.Equal(7, Save.GetElement<int>("player.consumable.bombs"));
+
+		Click("Store/Back");
+		Host.Frames(1);
+		Click("UI/StoreButton");
+		Host.Frames(8);
+		Assert.Null(GameObject.Find("Store/Tutorial"));
+		Assert.Equal(50, Save.GetGold());
+		Assert.Empty(Errors());
+	}
+
+	[Fact]
+	public void Store_LevelUpItem_SpendsBucksRaisesTheLevelAndShowsItsUnlock()
+	{
+		Menu("0");
+		Save.SetBucks(30);
+		Click("UI/StoreButton");
+		Host.Frames(6);
+		Click(Tab(0));
+		Host.Frames(8);
+		Click(Item("levelup"));
+		Buy();
+		Assert.Equal(15, Save.GetBucks());
+		Assert.Equal(2, Save.GetRPGLevel());
+		Host.Frames(10);
+		Assert.Equal("Store unlocked", Shown("Store/Popups").Single().Find("Title").GetComponent<UILabel>().text);
+
+		Object.Destroy(Shown("Store/Popups").Single().gameObject);
+		Save.SetBucks(5);
+		Buy();
+		Assert.Equal("Not enough bucks", Shown("Store/Popups").Single().Find("Title").GetComponent<UILabel>().text);
+		Assert.Equal(5, Save.GetBucks());
+		Assert.Equal(2, Save.GetRPGLevel());
 		Assert.Empty(Errors());
 	}
 

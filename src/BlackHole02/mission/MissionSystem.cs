@@ -229,12 +229,15 @@ namespace BH02.Mission
         private void SetNextMission(int index)
         {
             AbstractMission lastMission = null;
+            if (currentMissions.Count > index)
+            {
+                lastMission = currentMissions[index];
+            }
 
             AbstractMission newMission = GetNextMission(lastMission);
             MarkMission(newMission);
             if (currentMissions.Count > index)
             {
-                lastMission = currentMissions[index];
                 currentMissions.RemoveAt(index);             
             }
 

@@ -40,7 +40,6 @@ public class BombButtonBehaviour : MonoBehaviour
 						collider.enabled = true;
 				} else {
 						sprite.spriteName = "Game/HUD/bomb_off";
-						collider.enabled = false;
 				}
 		}
 		

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using CandyMaze.Level;
 using MobUI.Manager;
+using BH02.Mission;
 
 public class LevelManager : MonoBehaviour
 {
@@ -79,18 +80,20 @@ public class LevelManager : MonoBehaviour
 				playerBehaviour.tileMap = tileMap;
 				playerBehaviour.bombHighlight = highlight.AddComponent<BombHighlightManager> ();
 				playerBehaviour.bombHighlight.rightPositionHolder = rightPosition;
+
+				// The tutorial panels' own Start turns on their tools: only the level's panel may start.
+				for (int i = 0; i < tutorials.Length; i++) {
+						tutorials [i].SetActiveRecursively (i + 1 == CurrentLevel.tutorial);
+						foreach (var button in tutorials[i].GetComponentsInChildren<TutorialButtonBehaviour>())
+								button.ResumeGame = true;
+				}
+				MissionSystem.Singleton.ResetRun ();
 		}
 
 		void Start ()
 		{
 				if (timeLevelStart && CurrentLevel.type != CandyLevelType.TIME_LIMIT)
 						Destroy (timeLevelStart);
-
-				for (int i = 0; i < tutorials.Length; i++) {
-						tutorials [i].SetActiveRecursively (i + 1 == CurrentLevel.tutorial);
-						foreach (var button in tutorials[i].GetComponentsInChildren<TutorialButtonBehaviour>())
-								button.ResumeGame = true;
-				}
 		}
 
 		void Update ()
@@ -102,6 +105,8 @@ public class LevelManager : MonoBehaviour
 
 				if (CurrentLevel.type == CandyLevelType.TIME_LIMIT && TimeSpent >= CurrentLevel.timeLimit) {
 						IsPlaying = false;
+						MissionSystem.Singleton.SendEvent (MissionActionType.Die);
+						MissionSystem.Singleton.SaveStatus ();
 						if (loseControl)
 								loseControl.gameObject.SetActiveRecursively (true);
 				}
@@ -217,6 +222,8 @@ public class LevelManager : MonoBehaviour
 				for (int star = save.GetStarsLevel (world, level) + 1; star <= stars; star++)
 						save.SetGold (save.GetGold () + MobUIConstantsManager.Singleton.GetElement<int> ("constants", "starReward." + star));
 				save.FinishLevel (world, level, stars);
+				MissionSystem.Singleton.SendEvent (MissionActionType.CollectComboCoin, new Hashtable { { "candies", stars } });
+				MissionSystem.Singleton.SaveStatus ();
 
 				AchievementManager.Singleton.IncreaseProgress (Achievement.Type.COMPLETELEVEL, 1, new Hashtable { { "targetLevel", save.getPlayscapeLevel () } });
 				if (stars == 3)

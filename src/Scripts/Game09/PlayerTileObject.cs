@@ -1,4 +1,7 @@
 using UnityEngine;
+using System.Collections;
+using BH02.Mission;
+using MobUI.Manager;
 
 public class PlayerTileObject : TileObject
 {
@@ -7,6 +10,7 @@ public class PlayerTileObject : TileObject
 	private MoveDirection walkDirection = MoveDirection.NONE;
 	private bool stepping = false;
 	private bool stopAfterStep = false;
+	private int walkSteps = 0;
 	private TileObject target;
 	private TileObject hole;
 
@@ -39,6 +43,7 @@ public class PlayerTileObject : TileObject
 		walkDirection = MoveDirection.NONE;
 		stepping = false;
 		target = null;
+		walkSteps = 0;
 
 		// Only a hole can share his cell.
 		hole = tileMap.tileMap[x, y];
@@ -101,6 +106,7 @@ public class PlayerTileObject : TileObject
 			if (result == MoveAllowResult.NOT_ALLOWED)
 			{
 				walkDirection = MoveDirection.NONE;
+				EndWalk();
 			}
 			else
 			{
@@ -125,6 +131,13 @@ public class PlayerTileObject : TileObject
 		target = tileMap.tileMap[tileX, tileY];
 		stopAfterStep = result == MoveAllowResult.ALLOWED_DEFINITE;
 		stepping = true;
+		walkSteps++;
+	}
+
+	private void EndWalk()
+	{
+		MissionSystem.Singleton.SendEvent(MissionActionType.WalkPerfectly, new Hashtable { { "steps", walkSteps }, { "distance", walkSteps } });
+		walkSteps = 0;
 	}
 
 	private void Arrive()
@@ -134,6 +147,7 @@ public class PlayerTileObject : TileObject
 		if (stopAfterStep)
 		{
 			walkDirection = MoveDirection.NONE;
+			EndWalk();
 		}
 
 		var tile = target;
@@ -157,6 +171,7 @@ public class PlayerTileObject : TileObject
 			break;
 		case TileType.CANDY:
 			LevelManager.GetInstance().CandyAmount++;
+			MissionSystem.Singleton.SendEvent(MissionActionType.CollectCoin, new Hashtable { { "Head", MobUILoadSaveManager.Singleton.GetElement<string>("head.equipped") }, { "powerup", potionEffect ? "potions" : "" } });
 			tile.DestroySelf();
 			break;
 		case TileType.SUPER_POTION:
@@ -169,7 +184,13 @@ public class PlayerTileObject : TileObject
 		case TileType.EXIT:
 			walkDirection = MoveDirection.NONE;
 			// The time may run out during the last step.
-			if (LevelManager.GetInstance().IsPlaying)
+			if (LevelManager.GetInstance().IsPlaying && MobUILoadSaveManager.Singleton.GetCurrentLevel() + 1 == 50)
+			{
+				// The world's end: the cutscene shows over the level, then its button shows the victory.
+				LevelManager.GetInstance().IsPlaying = false;
+				Application.LoadLevelAdditive("CutsceneScene");
+			}
+			else if (LevelManager.GetInstance().IsPlaying)
 			{
 				LevelManager.GetInstance().ShowVictory();
 			}

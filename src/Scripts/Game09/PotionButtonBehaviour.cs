@@ -36,7 +36,6 @@ public class PotionButtonBehaviour : MonoBehaviour
 						collider.enabled = true;
 				} else {
 						potionSprite.spriteName = "Game/HUD/potion_off";
-						collider.enabled = false;
 				}
 		}
     

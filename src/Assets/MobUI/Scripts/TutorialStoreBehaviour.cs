@@ -117,6 +117,7 @@ public class TutorialStoreBehaviour : MonoBehaviour
 			}
 			
 			MobUILoadSaveManager.Singleton.SetElement<bool>("tutorial.store", true);
+			MobUILoadSaveManager.Singleton.SetTempElement<bool>("tutorial.store.start", false);
 		}
 		// 강제 종료를 함.
 		else

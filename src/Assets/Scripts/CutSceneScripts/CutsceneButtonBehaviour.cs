@@ -15,6 +15,7 @@ public class CutsceneButtonBehaviour : MonoBehaviour
 		{
 				validator = validator || Input.GetKeyDown (KeyCode.Escape) && !MobUIPopupManager.Singleton.Loading;
 				if (validator && Input.GetKeyUp (KeyCode.Escape) && !MobUIPopupManager.Singleton.Loading) {
+						MobUILoadSaveManager.Singleton.SetTempElement ("hasCutSceneActived", false);
 						int currentLevel = MobUILoadSaveManager.Singleton.GetCurrentLevel () + 1;
 						if (currentLevel == 50) {
 								GameObject.Destroy (NGUITools.FindInParents<UIRoot> (gameObject).gameObject);

@@ -27,6 +27,9 @@ public class LockAnimationController : MonoBehaviour {
 
     private void PlayAnimation()
     {
-        
+        foreach (UISprite sprite in sprites)
+        {
+            TweenRotationFrom.Begin(sprite.gameObject, 0.5f, 360f);
+        }
     }
 }

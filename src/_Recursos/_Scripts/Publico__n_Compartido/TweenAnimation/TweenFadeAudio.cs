@@ -24,7 +24,7 @@ public class TweenFadeAudio : UITweener
 	/// <summary>
 	/// Tween the value.
 	/// </summary>
-	protected override void OnUpdate (float factor, bool isFinished) { mAudio.volume = from * (1f - factor) + to * factor; }
+	protected override void OnUpdate (float factor, bool isFinished) { cachedAudio.volume = from * (1f - factor) + to * factor; }
 	
 	/// <summary>
 	/// Start the tweening operation.
