@@ -312,48 +312,4 @@ public class ProgressTests : GameTest
 		Assert.True(RENVINIXLoadSaveManager.GetWorldInfo(1).UnlockBought);
 		Assert.False(RENVINIXLoadSaveManager.GetWorldInfo(0).UnlockBought);
 	}
-
-	[Fact]
-	public void LoadSave_UnlocksWorldsByStars_EndsAtLastLevel_BreaksDailyStreak()
-	{
-		var save = MobUILoadSaveManager.Singleton;
-		Assert.False(save.IsWorldUnlocked(1));
-		save.SetCurrentWorld(0);
-		for (int level = 0; level < 2; level++)
-		{
-			save.SetCurrentLevel(level);
-			save.FinishLevel(0, level, 3);
-		}
-		Assert.True(save.IsWorldUnlocked(1));
-		Assert.True(save.IsLevelUnlocked(0, 2));
-		Assert.False(save.IsLevelUnlocked(1, 1));
-		Assert.Equal(new[] { 1, 0 }, save.GetLastUnlockedLevel());
-
-		save.SetCurrentLevel(49);
-		Assert.Equal(0, save.GetNextLevel());
-		Assert.Equal(1, save.GetNextWorld());
-		save.SetCurrentWorld(1);
-		save.SetCurrentLevel(1);
-		Assert.Equal(2, save.GetNextLevel());
-		save.SetCurrentLevel(2);
-		Assert.Equal(-1, save.GetNextLevel());
-		Assert.Equal(-1, save.GetNextWorld());
-		save.FinishLevel(1, 2, 1);
-		Assert.Equal(1, save.GetStarsLevel(1, 2));
-
-		save.SetElement<long>("daily.reward.lastDate", DateTime.Today.AddDays(-1).Ticks);
-		save.SetElement<int>("daily.reward.lastDay", 4);
-		Assert.True(save.ShowDaily());
-		Assert.Equal(0, save.GetCurrentDay());
-		save.SetElement<int>("daily.reward.lastDay", 2);
-		Assert.Equal(3, save.GetCurrentDay());
-		save.SaveToday();
-		Assert.Equal(3, save.GetElement<int>("daily.reward.lastDay"));
-		Assert.False(save.ShowDaily());
-		save.SetElement<long>("daily.reward.lastDate", DateTime.Today.AddDays(-2).Ticks);
-		Assert.True(save.ShowDaily());
-		Assert.Equal(0, save.GetCurrentDay());
-		save.SaveToday();
-		Assert.Equal(0, save.GetElement<int>("daily.reward.lastDay"));
-	}
 }

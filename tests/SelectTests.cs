@@ -409,5 +409,7 @@ public class SelectTests : GameTest
 		Assert.Equal(53, Save.getPlayscapeLevel());
 		Assert.Equal(-1, Save.GetNextWorld());
 		Assert.Equal(-1, Save.GetNextLevel());
+		Save.FinishLevel(1, 2, 1);
+		Assert.Equal(1, Save.GetStarsLevel(1, 2));
 	}
 }
