@@ -33,6 +33,8 @@ public class ConstantsTests : GameTest
 		Assert.True(constants.GetElement<bool>("default", "worlds.0.levels.0.unlocked"));
 		Assert.False(constants.Contains("rpg", "levels.9"));
 		Assert.False(constants.Contains("levels", "worlds.0.name.first"));
+		Assert.False(constants.Contains("levels", "worlds.9.name"));
+		Assert.False(constants.Contains("levels", "worlds.first.name"));
 		Assert.Equal("Element rpg.levels.9 not found", Assert.Throws<System.Exception>(() => constants.GetElement<int>("rpg", "levels.9")).Message);
 
 		var list = new ArrayList { 1, "two", new Hashtable { { "a.b", new ArrayList { true } } } };

@@ -358,6 +358,7 @@ public class MenuTests : GameTest
 		Assert.Equal("Daily reward", Text(popup, "Title"));
 		string image = popup.Find("Images").GetChild(0).Find("Sprite").GetComponent<UISprite>().spriteName;
 		int bucks = MobUILoadSaveManager.Singleton.GetBucks(), potions = Saved("player.consumable.potions");
+		Assert.Equal(3, Saved("daily.reward.lastDay"));
 		Click(popup.Find("Button1").gameObject);
 		Host.Frames(1);
 		if (image == "Store/money")
@@ -424,12 +425,13 @@ public class MenuTests : GameTest
 		Click("UI/Daily/Claim");
 		Host.Frames(1);
 		Assert.Null(GameObject.Find("UI/Daily"));
-		Assert.Equal(2, Saved("daily.reward.lastDay"));
+		Assert.Equal(1, Saved("daily.reward.lastDay"));
 		Transform popup = GameObject.Find("UI/Popups").transform.GetChild(0);
 		Assert.Equal(before, MobUILoadSaveManager.Singleton.GetGold() + Saved("player.consumable.bombs"));
 		message = Text(popup, "Text/Label");
 		Click(popup.Find("Button1").gameObject);
 		Host.Frames(1);
+		Assert.Equal(2, Saved("daily.reward.lastDay"));
 		int after = MobUILoadSaveManager.Singleton.GetGold() + Saved("player.consumable.bombs");
 		Assert.True(message == "60 Gold" && after == before + 60 || message == "2 Bombs" && after == before + 2, message);
 		Assert.Empty(Errors());

@@ -134,6 +134,13 @@ public class ProgressTests : GameTest
 		string resaved = MobUILoadSaveManager.Singleton.GetElement<string>("currentMissions");
 		Assert.DoesNotContain("gone/old", resaved);
 		Assert.DoesNotContain("mission.gone", resaved);
+
+		// no other mission passes the filters: the current one stays
+		Restart(null);
+		MobUIConstantsManager.Singleton.GetElement<ArrayList>("missions", "list").RemoveRange(1, 7);
+		var only = MissionSystem.Singleton.CurrentMissions;
+		Assert.Equal(new[] { "collect/candy10" }, only.Select(m => m.Id));
+		Assert.Same(only[0], MissionSystem.Singleton.ChangeMission(only[0]));
 	}
 
 	[Fact]
@@ -207,8 +214,8 @@ public class ProgressTests : GameTest
 			popups = Make("UI/Popups", typeof(PopupControlBehaviour));
 			popups.GetComponent<PopupControlBehaviour>().AchievementPopup = prefab;
 		});
-		Host.Frames(1);
 
+		// unlocked before the popup control's first frame
 		var manager = AchievementManager.Singleton;
 		manager.IncreaseProgress(Achievement.Type.COMPLETELEVEL, 1, H("targetLevel", 1));
 		manager.IncreaseProgress(Achievement.Type.COMPLETELEVEL, 1, H("targetLevel", 1));

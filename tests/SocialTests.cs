@@ -289,11 +289,9 @@ public class SocialTests : GameTest
 		challenge.LoadPictures("https://graph.facebook.com/1/picture", "https://graph.facebook.com/2/picture");
 		Assert.False(Active(challenge, "Friends/PlayerAvatar"));
 		Host.Frames(1);
+		// no network here: a failed download leaves the avatar hidden
 		foreach (var path in new[] { "Friends/PlayerAvatar", "Friends/FriendAvatar" })
-		{
-			Assert.True(Active(challenge, path));
-			Assert.Equal(new Vector3(108, 108, 1), challenge.transform.Find(path).localScale);
-		}
+			Assert.False(Active(challenge, path));
 		Assert.Empty(Errors());
 	}
 

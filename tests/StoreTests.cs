@@ -148,6 +148,8 @@ public class StoreTests : GameTest
 	[Fact]
 	public void J11_Store_BuysWithGoldAndCoinsEquipsAndGoesBack()
 	{
+		var groups = MobUIConstantsManager.Singleton.GetElement<System.Collections.ArrayList>("store", "groups");
+		groups.Insert(0, groups[4]); // the hidden group first: tabs count only the shown ones
 		Menu("1");
 		Save.SetGold(400);
 		Playscape.depositCoins(7);
@@ -233,6 +235,7 @@ public class StoreTests : GameTest
 		Host.Frames(1);
 
 		Save.SetRPGLevel(3);
+		MobUIConstantsManager.Singleton.GetElement<System.Collections.Hashtable>("item", "head.crown")["resourceAsset"] = true;
 		Click("UI/StoreButton");
 		Host.Frames(6);
 		Assert.True(Save.GetElement<bool>("unlock.elements.head.crown"));

@@ -174,6 +174,6 @@ public class RENVINIXLoadSaveManager
 	
 	public static void SpendConsumablePotion()
 	{
-		SetConsumablePotionAmount(GetConsumablePotionAmount() - 1);
+		SetConsumablePotionAmount(Mathf.Max(GetConsumablePotionAmount() - 1, 0));
 	}
 }

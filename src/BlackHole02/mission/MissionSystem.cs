@@ -235,6 +235,10 @@ namespace BH02.Mission
             }
 
             AbstractMission newMission = GetNextMission(lastMission);
+            if (newMission == null)
+            {
+                return;
+            }
             MarkMission(newMission);
             if (currentMissions.Count > index)
             {
@@ -428,7 +432,7 @@ namespace BH02.Mission
 
             int selected = UnityEngine.Random.Range(0, sum);
 
-            AbstractMission mission = missions[0];
+            AbstractMission mission = missions.Count > 0 ? missions[0] : null;
             foreach (AbstractMission m in missions)
             {
                 selected -= m.Stars;

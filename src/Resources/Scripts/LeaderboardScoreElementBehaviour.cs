@@ -43,6 +43,10 @@ public class LeaderboardScoreElementBehaviour : MonoBehaviour
 			yield return null;
 		}
 		
+		if (currentUser == null) {
+			yield break;
+		}
+		
 		string name = currentUser.DisplayName;
 		
 		transform.Find ("Rank").GetComponent<UILabel> ().text = score.score.Rank + ".";

@@ -30,6 +30,10 @@ public class ChallengeControlBehaviour : MonoBehaviour
 				var www = new WWW(url);
 				www.threadPriority = ThreadPriority.High;
 				yield return www;
+				if (www.error != null)
+				{
+						yield break;
+				}
 			
 				texture.gameObject.SetActiveRecursively(true);
 				texture.material = new Material(AvatarShader);

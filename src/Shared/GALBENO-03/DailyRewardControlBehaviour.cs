@@ -78,12 +78,15 @@ public class DailyRewardControlBehaviour : MonoBehaviour
 
                     UnityEngine.Object.Destroy(go.transform.parent.gameObject);
                     UnityEngine.Object.Destroy(this.gameObject);
+                    MobUILoadSaveManager.Singleton.SaveToday();
+                    MobUIPopupManager.Singleton.ShowPromotionalPopup();
                 },
                 null, null, images);
 
             images.Clear();
             images = null;
             this.gameObject.SetActiveRecursively(false);
+            return;
         }
         else
         {

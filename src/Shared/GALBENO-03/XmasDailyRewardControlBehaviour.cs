@@ -85,14 +85,13 @@ public class XmasDailyRewardControlBehaviour : MonoBehaviour
                 MobUILoadSaveManager.Singleton.SetElement<int>(storeItem.PersistID, att);
 
                 UnityEngine.Object.Destroy(go.transform.parent.gameObject);
+                MobUILoadSaveManager.Singleton.SaveToday();
                 MobUIPopupManager.Singleton.ShowPromotionalPopup();
 
             }, null, null, images);
 
         images.Clear();
         images = null;
-
-        MobUILoadSaveManager.Singleton.SaveToday();
 
         gameObject.SetActiveRecursively(false);
     }

@@ -28,6 +28,7 @@ public class TileMap : MonoBehaviour
 
 			if (!IsIndexInbound(px, py)) {
 				Debug.LogError("TileObject out of parent's bound [" + px + "," + py + "]");
+				continue;
 			}
 
 			if (tileMap[px, py] != null) {

@@ -76,7 +76,7 @@ public class PopupControlBehaviour : MonoBehaviour {
 		
 	}
 
-	Stack<string> FILO;
+	Stack<string> FILO = new Stack<string>();
 
 	public void ShowPopup(string title, string text, string button1Text, ClickDelegate button1Delegate, string button2Text, ClickDelegate button2Delegate, List<ImageInfo> images, bool close){
 		GameObject popupInstance = Instantiate(Popup) as GameObject;

@@ -28,7 +28,7 @@ public class StoreTabDragButtonBehaviour : MonoBehaviour
 		if (Index == 2)
 		{
 			MobUI.Manager.MobUILoadSaveManager.Singleton.SetTempElement<string>("playscapeGetMoreBucksFromMoney", string.Empty);		
-			PlayscapePlugin.Singleton.Analytics(string.Format("Price1/Store/Src{0}/GetMoreBucks/Enter", Application.loadedLevel, PlayscapePlugin.Singleton.CurrentCoins, MobUI.Manager.MobUILoadSaveManager.Singleton.GetGold()));
+			PlayscapePlugin.Singleton.Analytics(string.Format("Price1/Store/Src{0}/GetMoreBucks/Enter/Coins{1}/Bucks{2}", Application.loadedLevel, PlayscapePlugin.Singleton.CurrentCoins, MobUI.Manager.MobUILoadSaveManager.Singleton.GetGold()));
 		}
 	}
 	

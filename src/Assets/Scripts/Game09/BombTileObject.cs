@@ -51,6 +51,7 @@ public class BombTileObject : TileObject {
             if (deltaTime >= explosionTime)
             {
                 Explode();
+                isExploding = false;
             }
         }
 

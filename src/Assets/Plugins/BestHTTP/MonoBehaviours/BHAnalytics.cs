@@ -73,7 +73,7 @@ public class BHAnalytics
         hashEvent["evid"] = eventName;
         hashEvent["evcl"] = "GAME";
         hashEvent["asku"] = MobUIConstantsManager.Singleton.GetElement<string>("plugins", "MOBAGE.ANDROID.AppID");
-        hashEvent["evts"] = string.Format("{0}", (System.DateTime.UtcNow.Ticks / 10000L));
+        hashEvent["evts"] = string.Format("{0}", ((System.DateTime.UtcNow - new System.DateTime(1970, 1, 1)).Ticks / 10000L));
 
         Hashtable pvpl = new Hashtable();
         if(PayLoad != null)

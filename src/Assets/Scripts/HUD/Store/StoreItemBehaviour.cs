@@ -403,6 +403,7 @@ public class StoreItemBehaviour : MonoBehaviour {
                 reviewApplePlayGO.SetActiveRecursively(!storeItem.HasItem);
                 break;
             case "freeoffers":
+                priceGO.SetActiveRecursively(true);
                 priceLabel.text = "free".Localize();
                 break;
             default:
@@ -506,7 +507,7 @@ public class StoreItemBehaviour : MonoBehaviour {
         if (lockElement != null) {
             lockElement.animation.Play();
             yield return new WaitForSeconds(lockElement.animation.clip.length);
-            var sprite = transform.Find("Image/Item").GetComponent<UISprite>();
+            var sprite = transform.Find("Image/Item").GetComponent<UIWidget>();
             TweenColor.Begin(sprite.gameObject, 0.3f, Color.white);
             var widgets = lockElement.GetComponentsInChildren<UIWidget>();
             foreach (var widget in widgets) {

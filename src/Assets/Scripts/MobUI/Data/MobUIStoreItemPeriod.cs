@@ -37,7 +37,7 @@ namespace MobUI.Manager.Data
 			get
 			{
 				DateTime now =  DateTime.Now;
-				return now >= begin && now <= end;
+				return now >= begin && now.Date <= end;
 			}
 		}
 	}

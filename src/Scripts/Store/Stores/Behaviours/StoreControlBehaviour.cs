@@ -219,8 +219,17 @@ public class StoreControlBehaviour : MonoBehaviour
 		}		
 		
 		itemList.Clear();
+		selectedItem = null;
+		this.StoreItemInfo.Clear();
 
-		ArrayList groups = data["groups"] as ArrayList;		
+		ArrayList groups = new ArrayList();
+		foreach (Hashtable group in data["groups"] as ArrayList)
+		{
+			if(!group.ContainsKey("hidden"))
+			{
+				groups.Add(group);
+			}
+		}
 		ArrayList items = ((Hashtable)groups[currentIndex])["items"] as ArrayList;
 		
 		this.ReAdjustPanel();		

@@ -76,12 +76,15 @@ public class BH03DailyRewardControlBehaviour : MonoBehaviour
 
                     UnityEngine.Object.Destroy(go.transform.parent.gameObject);
                     UnityEngine.Object.Destroy(this.gameObject);
+                    MobUILoadSaveManager.Singleton.SaveToday();
+                    MobUIPopupManager.Singleton.ShowPromotionalPopup();
                 },
                 null, null, images);
 
             images.Clear();
             images = null;
             this.gameObject.SetActiveRecursively(false);
+            return;
         }
         else
         {
