@@ -105,9 +105,9 @@ namespace BH02.Mission
                 }
 				else
 				{
-					bool _inside = this.inside;
+					bool wasInside = this.inside;
 					this.inside = false;
-					return _inside;
+					return wasInside;
 				}
             }
             return false;
@@ -125,7 +125,7 @@ namespace BH02.Mission
 
         private float duration;
 
-        private float starTime;
+        private float startTime;
 
         private bool inside;
 
@@ -140,22 +140,22 @@ namespace BH02.Mission
             if (data != null && data.ContainsKey("distance"))
             {
                 float distance = data.GetElement<float>("distance");
-                float elapse = Time.time - starTime;
+                float elapse = Time.time - startTime;
                 if (distance <= this.distance)
                 {
 					if (!this.inside) 
 					{
-						this.starTime = Time.time;
+						this.startTime = Time.time;
 						this.inside = true;
 					}
-					elapse = Time.time - starTime;
+					elapse = Time.time - startTime;
 					return elapse >= duration;
                 }
 				else
 				{
-					bool _inside = this.inside;
+					bool wasInside = this.inside;
 					this.inside = false;
-					if(_inside)
+					if(wasInside)
 					{
 						return elapse >= duration;
 					}
@@ -167,7 +167,7 @@ namespace BH02.Mission
         public void Reset()
         {
             inside = false;
-            starTime = Time.time;
+            startTime = Time.time;
         }
     }
 

@@ -356,26 +356,26 @@ namespace BH02.Mission
 			HashSet<string> groupSeen = this.GroupSeen;
             HashSet<string> missionSeen = this.MissionsSeen;
 
-			bool hasHead = false, hasGroup = false, hasMissionById = false;
+			bool hasHead = false, isNewGroup = false, isNewMission = false;
             int headWeight = 100, groupWeight = 50, missionWeight = 25; 
             
             foreach (WeightedMission weightedMission in weightedMissions)
             {
                 hasHead = weightedMission.Mission.HasHeadConstraint;
-                hasGroup = !groupSeen.Contains(weightedMission.Mission.GroupID);
-                hasMissionById = !missionSeen.Contains(weightedMission.Mission.Id);
+                isNewGroup = !groupSeen.Contains(weightedMission.Mission.GroupID);
+                isNewMission = !missionSeen.Contains(weightedMission.Mission.Id);
 
-                if (hasHead && hasGroup)
+                if (hasHead && isNewGroup)
                 {
                     weightedMission.Weight += headWeight;
                 }
 
-                    if(hasGroup)
+                    if(isNewGroup)
                     {
                 weightedMission.Weight += groupWeight;
                     }
                     
-				if(hasMissionById)
+				if(isNewMission)
 				{
                     weightedMission.Weight += missionWeight;
 				}
