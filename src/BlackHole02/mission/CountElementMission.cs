@@ -26,8 +26,7 @@ namespace BH02.Mission
 
         public override string Description {
             get {
-                string desc = base.Description;
-                string localDesc = desc.Localize();
+                string localDesc = base.Description.Localize();
 
                 if (total > 1)
                 {

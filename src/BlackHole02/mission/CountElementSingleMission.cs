@@ -30,8 +30,7 @@ namespace BH02.Mission
         {
             get
             {
-                string desc = base.Description;
-                string localDesc = desc.Localize();
+                string localDesc = base.Description.Localize();
 
                 if (total > 1)
                 {

@@ -289,9 +289,7 @@ namespace BH02.Mission
             
             List<AbstractMission> sortedFilteredMissions = SortAndFilterMissions(maxStars);
             
-            AbstractMission nextMission = SelectNextMission(sortedFilteredMissions);
-
-            return nextMission;
+            return SelectNextMission(sortedFilteredMissions);
         }
 
         private class WeightedMission{
