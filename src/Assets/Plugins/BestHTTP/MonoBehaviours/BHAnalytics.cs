@@ -75,15 +75,15 @@ public class BHAnalytics
         hashEvent["asku"] = MobUIConstantsManager.Singleton.GetElement<string>("plugins", "MOBAGE.ANDROID.AppID");
         hashEvent["evts"] = string.Format("{0}", ((System.DateTime.UtcNow - new System.DateTime(1970, 1, 1)).Ticks / 10000L));
 
-        Hashtable pvpl = new Hashtable();
+        Hashtable eventPayload = new Hashtable();
         if(PayLoad != null)
         {
             foreach(DictionaryEntry de in PayLoad)
             {
-                pvpl [de.Key] = de.Value.Equals(string.Empty) ? "DEFAULT" : de.Value;
+                eventPayload [de.Key] = de.Value.Equals(string.Empty) ? "DEFAULT" : de.Value;
             }
         }
-        hashEvent["evpl"] = pvpl;
+        hashEvent["evpl"] = eventPayload;
 
         Hashtable playerStat = new Hashtable();
         playerStat ["Level"] = string.Format("{0}", MobUIRPGLevelManager.Singleton.CurrentLevel);
