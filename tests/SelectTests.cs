@@ -325,7 +325,7 @@ public class SelectTests : GameTest
 		{
 			var root = Make("Cheats", typeof(CheatsEditorBehaviour), typeof(DebugAdsBehaviour), typeof(DebugCommunityBehaviour), typeof(DebugEtceteraBehaviour));
 			Make(root, "Gold", typeof(GoldPlusPlus));
-			Make(root, "Coin", typeof(CoinPluplus));
+			Make(root, "Coin", typeof(CoinPlusplus));
 			Make(root, "Bucks", typeof(FreeBucksButtonBehaviour));
 			Make(root, "Playscape", typeof(FreePlayscapeCoinButtonBehaviour));
 			Make(root, "LevelUp", typeof(LevelUpButtonBehaviour));

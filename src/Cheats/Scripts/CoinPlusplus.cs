@@ -1,9 +1,9 @@
 using MobUI.Manager;
 
-public class CoinPluplus : UnityEngine.MonoBehaviour
+public class CoinPlusplus : UnityEngine.MonoBehaviour
 {
 
-    public CoinPluplus() { }
+    public CoinPlusplus() { }
 
     private void OnClick()
     {
