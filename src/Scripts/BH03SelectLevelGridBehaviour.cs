@@ -32,16 +32,16 @@ public class BH03SelectLevelGridBehaviour : MonoBehaviour
         buttons = new List<SelectLevelButtonControllerBehaviour>();
 		
 		var lastPlay = MobUILoadSaveManager.Singleton.GetLastPlay();
-		var cIndex = lastPlay[0] - 1;
-		var lIndex = lastPlay[1] - 1;
+		var lastWorld = lastPlay[0] - 1;
+		var lastLevel = lastPlay[1] - 1;
 		
 		var currentWorld = MobUILoadSaveManager.Singleton.GetCurrentWorld();
 		
-		var currentPage = 0;
+		var startLevel = 0;
 		
-		if (MobUILoadSaveManager.Singleton.GetCurrentWorld() == cIndex)
+		if (MobUILoadSaveManager.Singleton.GetCurrentWorld() == lastWorld)
 		{
-			currentPage = lIndex;
+			startLevel = lastLevel;
 		}
 		
 		var levels = MobUIConstantsManager.Singleton.GetElement<ArrayList>("levels", string.Format("worlds.{0}.levels", currentWorld));
@@ -50,7 +50,7 @@ public class BH03SelectLevelGridBehaviour : MonoBehaviour
 
         totalPages = (TotalElements + ElementsPage - 1) / ElementsPage;
 
-		var startPage = currentPage / ElementsPage;
+		var startPage = startLevel / ElementsPage;
 
 		this.transform.parent.localPosition -= new Vector3(768, 0, 0) * startPage;
 		
@@ -68,29 +68,29 @@ public class BH03SelectLevelGridBehaviour : MonoBehaviour
 
         for (int i = 0; i < TotalElements; ++i)
         {
-            var pref = ButtonPrefab;
+            var prefab = ButtonPrefab;
 
 			var level = ((TextAsset)Resources.Load(string.Format("Levels/candyLevel.{0}.{1}", currentWorld + 1, i + 1))).text.hashtableFromJson();
 			
 			if (level.Contains("type") && level["type"].Equals("TIME_LIMIT"))
 			{
-				pref = TimeButtonPrefab;
+				prefab = TimeButtonPrefab;
 			}
 
-            var prefab = Instantiate(pref, Vector3.zero, Quaternion.identity) as SelectLevelButtonControllerBehaviour;
-            prefab.name = string.Format("{0:00}", i + 1);
-            prefab.Text = string.Format("{0:00}", i + 1);
-            prefab.CurrentLevel = i;
-			prefab.IsLocked = !MobUILoadSaveManager.Singleton.IsLevelUnlocked(currentWorld, i);
-			prefab.CurrentStars = MobUILoadSaveManager.Singleton.GetStarsLevel(currentWorld, i);
+            var button = Instantiate(prefab, Vector3.zero, Quaternion.identity) as SelectLevelButtonControllerBehaviour;
+            button.name = string.Format("{0:00}", i + 1);
+            button.Text = string.Format("{0:00}", i + 1);
+            button.CurrentLevel = i;
+			button.IsLocked = !MobUILoadSaveManager.Singleton.IsLevelUnlocked(currentWorld, i);
+			button.CurrentStars = MobUILoadSaveManager.Singleton.GetStarsLevel(currentWorld, i);
             
-			prefab.transform.parent = pages[i / ElementsPage].transform;
-            prefab.transform.localScale = Vector3.one;
-            prefab.transform.localPosition = Vector3.zero;
+			button.transform.parent = pages[i / ElementsPage].transform;
+            button.transform.localScale = Vector3.one;
+            button.transform.localPosition = Vector3.zero;
 
-            prefab.GetComponentInChildren<DragPanelPager>().indexer = DragPanedPagedIndexer;
+            button.GetComponentInChildren<DragPanelPager>().indexer = DragPanedPagedIndexer;
 
-			buttons.Add(prefab);
+			buttons.Add(button);
         }
     }
 

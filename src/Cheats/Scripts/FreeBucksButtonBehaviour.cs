@@ -9,9 +9,9 @@ public class FreeBucksButtonBehaviour : MonoBehaviour
 
     private void OnClick()
     {
-		int att = MobUILoadSaveManager.Singleton.GetBucks();
+		int bucks = MobUILoadSaveManager.Singleton.GetBucks();
 
-		MobUILoadSaveManager.Singleton.SetBucks(att + 1000);
+		MobUILoadSaveManager.Singleton.SetBucks(bucks + 1000);
     }
 
 }

@@ -7,9 +7,9 @@ public class GoldPlusPlus : UnityEngine.MonoBehaviour
 
     private void OnClick()
     {
-        int att = MobUILoadSaveManager.Singleton.GetGold();
+        int gold = MobUILoadSaveManager.Singleton.GetGold();
 
-        MobUILoadSaveManager.Singleton.SetGold(att + 5000);
+        MobUILoadSaveManager.Singleton.SetGold(gold + 5000);
     }
 
 }

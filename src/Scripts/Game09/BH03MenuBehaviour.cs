@@ -17,12 +17,12 @@ public class BH03MenuBehaviour : MonoBehaviour
 
 				facebookButton.gameObject.SetActiveRecursively(false);
 				
-				var v1 = playButton.localPosition;
-				var v2 = playButton.Find("OnFacebookLogin").transform.localPosition;
-				playButton.localPosition = new Vector3(v1.x + v2.x, v1.y + v2.y, v1.z + v2.z);
+				var playPosition = playButton.localPosition;
+				var playOffset = playButton.Find("OnFacebookLogin").transform.localPosition;
+				playButton.localPosition = new Vector3(playPosition.x + playOffset.x, playPosition.y + playOffset.y, playPosition.z + playOffset.z);
 
-				var v3 = storeButton.localPosition;
-				var v4 = storeButton.Find("OnFacebookLogin").transform.localPosition;
-				storeButton.localPosition = new Vector3(v3.x + v4.x, v3.y + v4.y, v3.z + v4.z);
+				var storePosition = storeButton.localPosition;
+				var storeOffset = storeButton.Find("OnFacebookLogin").transform.localPosition;
+				storeButton.localPosition = new Vector3(storePosition.x + storeOffset.x, storePosition.y + storeOffset.y, storePosition.z + storeOffset.z);
 		}
 }

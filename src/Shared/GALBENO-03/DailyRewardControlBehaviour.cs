@@ -73,8 +73,8 @@ public class DailyRewardControlBehaviour : MonoBehaviour
                         MobUILoadSaveManager.Singleton.SetElement<int>(persistID, 0);
                     }
 
-                    int att = MobUILoadSaveManager.Singleton.GetElement<int>(persistID);
-                    MobUILoadSaveManager.Singleton.SetElement<int>(persistID, att + rewardAmmount);
+                    int owned = MobUILoadSaveManager.Singleton.GetElement<int>(persistID);
+                    MobUILoadSaveManager.Singleton.SetElement<int>(persistID, owned + rewardAmmount);
 
                     UnityEngine.Object.Destroy(go.transform.parent.gameObject);
                     UnityEngine.Object.Destroy(this.gameObject);
@@ -101,8 +101,8 @@ public class DailyRewardControlBehaviour : MonoBehaviour
 
 
             int rewardAmmount = this.rewardData.GetElement<int>("ammount");
-            int att = MobUILoadSaveManager.Singleton.GetElement<int>(persistID);
-            MobUILoadSaveManager.Singleton.SetElement<int>(persistID, att + rewardAmmount);
+            int owned = MobUILoadSaveManager.Singleton.GetElement<int>(persistID);
+            MobUILoadSaveManager.Singleton.SetElement<int>(persistID, owned + rewardAmmount);
 
             UnityEngine.Object.Destroy(this.gameObject);
         }
@@ -117,11 +117,11 @@ public class DailyRewardControlBehaviour : MonoBehaviour
         this.Data =
             MobUIConstantsManager.Singleton.GetElement<ArrayList>("dailyreward", "elements");
 
-        Transform find1 = this.transform.Find("Elements");
+        Transform elements = this.transform.Find("Elements");
 
-        for (int i = 0; i < find1.childCount; i++)
+        for (int i = 0; i < elements.childCount; i++)
         {
-            dayInfo.Add(find1.GetChild(i).gameObject);
+            dayInfo.Add(elements.GetChild(i).gameObject);
         }
 
         for (int i = 0; i < dayInfo.Count; i++)
@@ -210,10 +210,10 @@ public class DailyRewardControlBehaviour : MonoBehaviour
     public string GetRewardInfo()
     {
         string result = ((Hashtable)this.rewardData).GetElement<string>("name").Localize();
-        int att = ((Hashtable)this.rewardData).GetElement<int>("ammount");
+        int amount = ((Hashtable)this.rewardData).GetElement<int>("ammount");
 
-        if (att != 1)
-            result = string.Format("{0} {1}", att, result);
+        if (amount != 1)
+            result = string.Format("{0} {1}", amount, result);
 
         return result;
     }

@@ -79,10 +79,10 @@ public class XmasDailyRewardControlBehaviour : MonoBehaviour
                     MobUILoadSaveManager.Singleton.SetElement<int>(storeItem.PersistID, 0);
                 }
 
-                int att = MobUILoadSaveManager.Singleton.GetElement<int>(storeItem.PersistID);
-                att += rewardAmmount;
+                int owned = MobUILoadSaveManager.Singleton.GetElement<int>(storeItem.PersistID);
+                owned += rewardAmmount;
 
-                MobUILoadSaveManager.Singleton.SetElement<int>(storeItem.PersistID, att);
+                MobUILoadSaveManager.Singleton.SetElement<int>(storeItem.PersistID, owned);
 
                 UnityEngine.Object.Destroy(go.transform.parent.gameObject);
                 MobUILoadSaveManager.Singleton.SaveToday();
@@ -101,11 +101,11 @@ public class XmasDailyRewardControlBehaviour : MonoBehaviour
         this.Data =
             MobUIConstantsManager.Singleton.GetElement<ArrayList>("dailyreward", "elements");
 
-        Transform find1 = this.transform.Find("Elements");
+        Transform elements = this.transform.Find("Elements");
 
-        for (int i = 0; i < find1.childCount; i++)
+        for (int i = 0; i < elements.childCount; i++)
         {
-            dayInfo.Add(find1.GetChild(i).gameObject);
+            dayInfo.Add(elements.GetChild(i).gameObject);
         }
 
         for (int i = 0; i < dayInfo.Count; i++)

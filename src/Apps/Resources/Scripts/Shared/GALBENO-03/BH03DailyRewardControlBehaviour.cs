@@ -71,8 +71,8 @@ public class BH03DailyRewardControlBehaviour : MonoBehaviour
                         MobUILoadSaveManager.Singleton.SetElement<int>(persistID, 0);
                     }
 
-                    int att = MobUILoadSaveManager.Singleton.GetElement<int>(persistID);
-                    MobUILoadSaveManager.Singleton.SetElement<int>(persistID, att + rewardAmmount);
+                    int owned = MobUILoadSaveManager.Singleton.GetElement<int>(persistID);
+                    MobUILoadSaveManager.Singleton.SetElement<int>(persistID, owned + rewardAmmount);
 
                     UnityEngine.Object.Destroy(go.transform.parent.gameObject);
                     UnityEngine.Object.Destroy(this.gameObject);
@@ -97,8 +97,8 @@ public class BH03DailyRewardControlBehaviour : MonoBehaviour
 
 
             int rewardAmmount = this.rewardData.GetElement<int>("ammount");
-            int att = MobUILoadSaveManager.Singleton.GetElement<int>(persistID);
-            MobUILoadSaveManager.Singleton.SetElement<int>(persistID, att + rewardAmmount);
+            int owned = MobUILoadSaveManager.Singleton.GetElement<int>(persistID);
+            MobUILoadSaveManager.Singleton.SetElement<int>(persistID, owned + rewardAmmount);
 
             UnityEngine.Object.Destroy(this.gameObject);
         }
@@ -112,11 +112,11 @@ public class BH03DailyRewardControlBehaviour : MonoBehaviour
         this.Data =
             MobUIConstantsManager.Singleton.GetElement<ArrayList>("dailyreward", "elements");
 
-        Transform find1 = this.transform.Find("Elements");
+        Transform elements = this.transform.Find("Elements");
 
-        for (int i = 0; i < find1.childCount; i++)
+        for (int i = 0; i < elements.childCount; i++)
         {
-            dayInfo.Add(find1.GetChild(i).gameObject);
+            dayInfo.Add(elements.GetChild(i).gameObject);
         }
 
         for (int i = 0; i < dayInfo.Count; i++)
@@ -125,7 +125,7 @@ public class BH03DailyRewardControlBehaviour : MonoBehaviour
 
             UIWidget background = info.transform.Find("Base").GetComponent<UIWidget>();
 
-            Transform find2 = this.transform.Find("Selected");
+            Transform selected = this.transform.Find("Selected");
 
             string textToShow = string.Empty;
 
@@ -136,7 +136,7 @@ public class BH03DailyRewardControlBehaviour : MonoBehaviour
             else if (i == currentDay)
             {
                 textToShow = "dailyreward.today".Localize();
-                find2.position = background.transform.position;
+                selected.position = background.transform.position;
             }
             else if ((i + 1) == currentDay)
             {
@@ -204,10 +204,10 @@ public class BH03DailyRewardControlBehaviour : MonoBehaviour
     public string GetRewardInfo()
     {
         string result = ((Hashtable)this.rewardData).GetElement<string>("name").Localize();
-        int att = ((Hashtable)this.rewardData).GetElement<int>("ammount");
+        int amount = ((Hashtable)this.rewardData).GetElement<int>("ammount");
 
-        if (att != 1)
-            result = string.Format("{0} {1}", att, result);
+        if (amount != 1)
+            result = string.Format("{0} {1}", amount, result);
 
         return result;
     }
