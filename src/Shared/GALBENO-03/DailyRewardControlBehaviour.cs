@@ -209,8 +209,8 @@ public class DailyRewardControlBehaviour : MonoBehaviour
 
     public string GetRewardInfo()
     {
-        string result = ((Hashtable)this.rewardData).GetElement<string>("name").Localize();
-        int amount = ((Hashtable)this.rewardData).GetElement<int>("ammount");
+        string result = this.rewardData.GetElement<string>("name").Localize();
+        int amount = this.rewardData.GetElement<int>("ammount");
 
         if (amount != 1)
             result = string.Format("{0} {1}", amount, result);
