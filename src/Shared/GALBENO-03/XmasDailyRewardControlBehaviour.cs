@@ -204,10 +204,8 @@ public class XmasDailyRewardControlBehaviour : MonoBehaviour
 
         string result = storeItem.DisplayName;
 
-        int att = rewardAmmount;
-
-        if (att != 1)
-            result = string.Format("{0} {1}", att, result);
+        if (rewardAmmount != 1)
+            result = string.Format("{0} {1}", rewardAmmount, result);
 
         return result;
     }

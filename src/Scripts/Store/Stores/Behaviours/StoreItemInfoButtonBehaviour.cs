@@ -6,8 +6,7 @@ public class StoreItemInfoButtonBehaviour : MonoBehaviour
 	
 	private void OnClick()
 	{
-		float lt = this.lastTime;
-		if (Time.time - lt > 0.3f)
+		if (Time.time - this.lastTime > 0.3f)
 		{
 			this.lastTime = Time.time;
 			this.transform.parent.SendMessage("OnClick",SendMessageOptions.DontRequireReceiver);
