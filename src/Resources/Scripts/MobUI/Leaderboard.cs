@@ -2,7 +2,7 @@ using UnityEngine;
 using MobUI.Manager.Data;
 using System.Collections.Generic;
 using MobUI.Util.FSM;
-using MobUI.Leadeboard;
+using MobUI.Leaderboard;
 using MobUI.Manager;
 
 public struct MScoreInfo

@@ -6,7 +6,7 @@ using MobUI.Manager;
 using System;
 using MobUI.Util;
 
-namespace MobUI.Leadeboard
+namespace MobUI.Leaderboard
 {
 	public class LeaderboardControlBaseState : MobUI.Util.FSM.MobUIFSMState<LeaderboardControlBehaviour>
 	{
