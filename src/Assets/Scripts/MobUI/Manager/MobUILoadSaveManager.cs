@@ -131,8 +131,8 @@ namespace MobUI.Manager
 			return GetElement<bool>("sound");
 		}
 		
-		public void SetSound(bool music){
-				SetElement<bool>("sound",music);
+		public void SetSound(bool sound){
+				SetElement<bool>("sound",sound);
 		}
 		
 		public int getPlayscapeLevel (){

@@ -109,10 +109,10 @@ namespace MobUI.Leaderboard
 				//Load Scores
 				for (int i = 0; i < listScoreElement.Count;i++)
 	            {
-	                GameObject newStuff = (GameObject)MonoBehaviour.Instantiate(Entity.PrefabScore);
-	                newStuff.transform.parent = Entity.GridFriendsScore;
-	                newStuff.transform.localScale = Vector3.one;
-	                newStuff.SendMessage("SetData", new MScoreInfo(scoreElement.UID == listScoreElement[i].UID, listScoreElement[i]), SendMessageOptions.DontRequireReceiver);
+	                GameObject newScore = (GameObject)MonoBehaviour.Instantiate(Entity.PrefabScore);
+	                newScore.transform.parent = Entity.GridFriendsScore;
+	                newScore.transform.localScale = Vector3.one;
+	                newScore.SendMessage("SetData", new MScoreInfo(scoreElement.UID == listScoreElement[i].UID, listScoreElement[i]), SendMessageOptions.DontRequireReceiver);
 	            }
 				
 				Entity.GridFriendsScore.GetComponent<UIGrid>().Reposition();
