@@ -52,7 +52,7 @@ namespace MobUI.Manager
 				localization = Resources.Load("Localization/English");	
 			}
 
-			this.language = ((TextAsset)(localization as TextAsset)).text.hashtableFromJson();
+			this.language = (localization as TextAsset).text.hashtableFromJson();
 		}
 		
 		
