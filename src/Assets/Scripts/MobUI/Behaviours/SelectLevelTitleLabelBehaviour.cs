@@ -8,8 +8,6 @@ public class SelectLevelTitleLabelBehaviour : MonoBehaviour
 	{
 		int currentWorld = MobUILoadSaveManager.Singleton.GetCurrentWorld();
 		string worldKey = MobUIConstantsManager.Singleton.GetElement<String>("levels",string.Format("worlds.{0}.name",currentWorld));
-		UILabel label = GetComponent<UILabel>();
-		
-		label.text = String.Format("{0}. {1}",currentWorld + 1, (worldKey).Localize());
+		GetComponent<UILabel>().text = String.Format("{0}. {1}",currentWorld + 1, (worldKey).Localize());
 	}
 }

@@ -479,9 +479,7 @@ namespace MobUI.Manager
 #region DailyReward
 
 		public bool ShowDaily(){
-			bool showDaily = CheckDailyAvailable();
-			
-			return showDaily;
+			return CheckDailyAvailable();
 		}   
 		
 		public bool CheckDailyAvailable(){

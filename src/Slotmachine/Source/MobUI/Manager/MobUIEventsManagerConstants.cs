@@ -95,8 +95,7 @@ namespace MobUI.Manager {
 		}
 		
 		public void ShowLifePopup(bool retry = false) {			
-			PopupControlBehaviour pop = this.CurrentInstance.GetComponent<PopupControlBehaviour>();
-			pop.ShowLifePopup(retry);
+			this.CurrentInstance.GetComponent<PopupControlBehaviour>().ShowLifePopup(retry);
 		}
 		
 		public void LoadScene(string scene) {			
@@ -105,8 +104,7 @@ namespace MobUI.Manager {
 		
 		private System.Collections.IEnumerator LoadSceneCoroutine(string scene) {			
 			Singleton.Loading = true;				
-			UnityEngine.AsyncOperation async = UnityEngine.Application.LoadLevelAsync(scene);
-			yield return async;				
+			yield return UnityEngine.Application.LoadLevelAsync(scene);				
 			Singleton.Loading = false;	
 		}
 		

@@ -85,8 +85,7 @@ namespace MobUI.Manager {
 							UnityEngine.Object.Destroy(go.transform.parent.gameObject);														
 							MobUILoadSaveManager.Singleton.SetTempElement<string>("LastScene", Application.loadedLevelName);
 							MobUILoadSaveManager.Singleton.SetTempElement<int>("LastSceneID", Application.loadedLevel);
-							var cameraFinder = NGUITools.FindInParents<UICamera>(go);
-							MobUILoadSaveManager.Singleton.SetTempElement<UICamera>("LastSceneCamera", cameraFinder);							
+							MobUILoadSaveManager.Singleton.SetTempElement<UICamera>("LastSceneCamera", NGUITools.FindInParents<UICamera>(go));							
 					        MobUILoadSaveManager.Singleton.SetTempElement<bool>("tutorial.store.start", true);
 					        MobUILoadSaveManager.Singleton.SetTempElement<string>("StoreLoadSection", "0");
 					        Application.LoadLevelAdditive("Store");
@@ -115,8 +114,7 @@ namespace MobUI.Manager {
 								
 								MobUILoadSaveManager.Singleton.SetTempElement<string>("LastScene", Application.loadedLevelName);
 								MobUILoadSaveManager.Singleton.SetTempElement<int>("LastSceneID", Application.loadedLevel);													
-								var cameraFinder = NGUITools.FindInParents<UICamera>(go2);
-								MobUILoadSaveManager.Singleton.SetTempElement<UICamera>("LastSceneCamera", cameraFinder);							
+								MobUILoadSaveManager.Singleton.SetTempElement<UICamera>("LastSceneCamera", NGUITools.FindInParents<UICamera>(go2));							
 						        MobUILoadSaveManager.Singleton.SetTempElement<string>("StoreLoadSection", levelInfo.GetElement<string>("unlock.storeSection"));
 						        Application.LoadLevelAdditive("Store");
 						    },
