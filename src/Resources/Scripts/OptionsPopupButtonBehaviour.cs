@@ -1,11 +1,12 @@
 using UnityEngine;
 
-public class FacebookSharePopup : MonoBehaviour {
+public class OptionsPopupButtonBehaviour : MonoBehaviour {
 
-	
+	public UIPanel bhPopup;
+
 	void OnClick()
 	{
-		NGUITools.SetActive(this.transform.parent.gameObject, false);
+		NGUITools.SetActive(bhPopup.gameObject, true);
 	}
 
 }

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class FacebookSharePopup : MonoBehaviour {
+
+	
+	void OnClick()
+	{
+		NGUITools.SetActive(this.transform.parent.gameObject, false);
+	}
+
+}
